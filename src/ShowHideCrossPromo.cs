@@ -1,0 +1,9 @@
+using UnityEngine;
+using UnityEngine.Purchasing;
+using UnityEngine.Events;
+
+public class ShowHideCrossPromo : MonoBehaviour {
+
+	void Start () {
+	}
+}
