@@ -5,7 +5,7 @@ public class AskForReviewAfterPurchase : MonoBehaviour {
     static bool? isAskedForReviewAfterPurchase;
 
     public static bool IsAskedForReviewAfterPurchase {
-        get { return MyPP.GetBoolValue("IsAskedForReviewAfterPurchase", ref isAskedForReviewAfterPurchase); }
+        get { return MyPP.GetBoolValue("IsAskedForReviewAfterPurchase", ref isAskedForReviewAfterPurchase, false); }
         set { MyPP.SetBoolValue("IsAskedForReviewAfterPurchase", ref isAskedForReviewAfterPurchase, value); }
     }
 

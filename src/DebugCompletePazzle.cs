@@ -33,8 +33,8 @@ public class DebugCompletePazzle : MonoBehaviour, IPointerClickHandler {
 
             foreach (JigsawPuzzlePart part in puzzlesheet.puzzleParts) {
                 if (part.posX == px && part.posY == py) {
-                    // Pieces already in the trigger zone are left where they are.
-                    if (part.state != JigsawPuzzlePartState.InTriggerZone) {
+                    // Pieces already home are left where they are.
+                    if (part.state != JigsawPuzzlePart.State.Home) {
                         Debug.Log("DEBUG: GoHome(): " + part.PuzzlePartName);
                         part.GetComponent<PuzzlePartDragHandler>().GoToHome(0.2f);
                     }

@@ -306,7 +306,7 @@ public class JigsawPuzzleControl : MonoBehaviour
 
         AdMan.Notify(AdMan.AdNotification.BeforePlayPuzzle);
 
-        jigsawPuzzleImage.ShowImage(false);
+        jigsawPuzzleImage.ShowImage(false, 0);
         yield return new WaitForSeconds(0.5f);
 
         MyUtils.PlayClip(diassembleSound);

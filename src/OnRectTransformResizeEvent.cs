@@ -5,8 +5,8 @@ using UnityEngine.Events;
 /// Also fires in the editor, so listeners run while scenes are being laid out.
 /// </summary>
 [ExecuteInEditMode]
-public class CanvasResizeEvent : MonoBehaviour {
-	public UnityEvent onCanvasResize;
+public class OnRectTransformResizeEvent : MonoBehaviour {
+	public UnityEvent onRectTransformResize;
 
 	// Use this for initialization
 	void Start () {
@@ -16,6 +16,6 @@ public class CanvasResizeEvent : MonoBehaviour {
 	/// Unity calls this whenever this RectTransform's size changes.
 	/// </summary>
 	void OnRectTransformDimensionsChange() {
-		this.onCanvasResize.Invoke();
+		this.onRectTransformResize.Invoke();
 	}
 }

@@ -1,0 +1,209 @@
+// The example player: it does the Unity player's part and no more. It points the engine stand-in at the game's
+// resources folder and a PlayerPrefs file, registers the scenes (built in code by the game's start, src/Start/) in
+// build order, loads MainMenu and runs frames at 60 per second of game time (simulated, not waiting for the clock),
+// reading typed commands one a line from standard input (so a session can come from a file):
+//   show | click NAME | drag NAME X Y | select NAME INDEX | type NAME TEXT | key KEY | wait SECONDS | resize W H | quit
+// After each command it runs half a second of game time. Application.OpenURL and sounds print a line to standard
+// output, Debug.Log goes to standard error.
+// Options: --resources PATH (default: src/Resources found walking up from the current directory, then from the
+// executable's), --prefs PATH (default: ~/.local/share/AnimalJigsaw/PlayerPrefs.txt).
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Text;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+static class Program
+{
+    const float CommandTime = 0.5f;
+
+    static int Main(string[] args)
+    {
+        string resources = null;
+        string prefs = null;
+        for (int i = 0; i < args.Length; i++) {
+            if (args[i] == "--resources" && i + 1 < args.Length) resources = args[++i];
+            else if (args[i] == "--prefs" && i + 1 < args.Length) prefs = args[++i];
+            else {
+                Console.Error.WriteLine("usage: Player [--resources PATH] [--prefs PATH] < commands");
+                return 2;
+            }
+        }
+        resources = resources ?? FindResources(Directory.GetCurrentDirectory()) ?? FindResources(AppContext.BaseDirectory);
+        if (resources == null || !Directory.Exists(resources)) {
+            Console.Error.WriteLine("resources folder not found (give --resources PATH)");
+            return 2;
+        }
+        prefs = prefs ?? Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.DoNotVerify),
+            "AnimalJigsaw", "PlayerPrefs.txt");
+        Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(prefs)));
+        UnityHost.ResourcesPath = resources;
+        UnityHost.PlayerPrefsPath = prefs;
+
+        UnityHost.RegisterScene("MainMenu", GameScenes.BuildMainMenu);
+        UnityHost.RegisterScene("LevelMenu", GameScenes.BuildLevelMenu);
+        UnityHost.RegisterScene("PuzzlePlay", GameScenes.BuildPuzzlePlay);
+        SceneManager.LoadScene("MainMenu");
+        UnityHost.Run(CommandTime);
+
+        bool echo = Console.IsInputRedirected;
+        string line;
+        while (!UnityHost.QuitRequested && (line = Console.ReadLine()) != null) {
+            line = line.Trim();
+            if (line.Length == 0 || line.StartsWith("#")) continue;
+            if (echo) Console.WriteLine("> " + line);
+            if (line == "quit") break;
+            try {
+                Execute(line);
+            } catch (Exception e) {
+                Console.Error.WriteLine(e);
+            }
+            UnityHost.Run(CommandTime);
+        }
+        if (UnityHost.QuitRequested) Console.WriteLine("application quit");
+        return 0;
+    }
+
+    static string FindResources(string dir)
+    {
+        for (var d = new DirectoryInfo(dir); d != null; d = d.Parent) {
+            string p = Path.Combine(d.FullName, "src", "Resources");
+            if (Directory.Exists(p)) return p;
+        }
+        return null;
+    }
+
+    static void Execute(string line)
+    {
+        string verb = line.Split(' ')[0];
+        List<string> a = Split(line.Substring(verb.Length));
+        switch (verb) {
+            case "show":
+                foreach (GameObject root in UnityHost.RootObjects()) Show(root, 0);
+                break;
+            case "click":
+                Need(a, 1);
+                Report(UnityHost.Click(Find(string.Join(" ", a))), line);
+                break;
+            case "drag":
+                Need(a, 3);
+                Report(UnityHost.Drag(Find(string.Join(" ", a.Take(a.Count - 2))),
+                    new Vector2(Number(a[a.Count - 2]), Number(a[a.Count - 1]))), line);
+                break;
+            case "select":
+                Need(a, 2);
+                Find(string.Join(" ", a.Take(a.Count - 1)), typeof(Dropdown)).GetComponent<Dropdown>().value = (int)Number(a[a.Count - 1]);
+                break;
+            case "type":
+                Need(a, 1);
+                Find(a[0], typeof(InputField)).GetComponent<InputField>().text = string.Join(" ", a.Skip(1));
+                break;
+            case "key":
+                Need(a, 1);
+                Key(a[0]);
+                break;
+            case "wait":
+                Need(a, 1);
+                UnityHost.Run(Number(a[0]));
+                break;
+            case "resize":
+                Need(a, 2);
+                UnityHost.Resize((int)Number(a[0]), (int)Number(a[1]));
+                break;
+            default:
+                throw new ArgumentException("unknown command: " + verb);
+        }
+    }
+
+    // Words of the arguments; "a name with spaces" in double quotes is one word.
+    static List<string> Split(string s)
+    {
+        var words = new List<string>();
+        s = s.Trim();
+        while (s.Length > 0) {
+            int end = s[0] == '"' ? s.IndexOf('"', 1) : s.IndexOf(' ');
+            if (end < 0) end = s.Length;
+            words.Add(s[0] == '"' ? s.Substring(1, end - 1) : s.Substring(0, end));
+            s = s.Substring(Math.Min(end + 1, s.Length)).Trim();
+        }
+        return words;
+    }
+
+    static void Need(List<string> a, int count)
+    {
+        if (a.Count < count) throw new ArgumentException("missing argument");
+    }
+
+    static float Number(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
+
+    static void Report(bool handled, string line)
+    {
+        if (!handled) Console.WriteLine("(nothing handled: " + line + ")");
+    }
+
+    // The first active object of that name, else the first whose name begins with it (depth first, roots in order).
+    static GameObject Find(string name, Type component = null)
+    {
+        var all = new List<GameObject>();
+        foreach (GameObject root in UnityHost.RootObjects()) Collect(root, all);
+        all = all.Where(go => component == null || go.GetComponent(component) != null).ToList();
+        GameObject found = all.FirstOrDefault(go => go.name == name) ?? all.FirstOrDefault(go => go.name.StartsWith(name, StringComparison.Ordinal));
+        if (found == null) throw new ArgumentException("no active object: " + name);
+        return found;
+    }
+
+    static void Collect(GameObject go, List<GameObject> all)
+    {
+        if (!go.activeInHierarchy) return;
+        all.Add(go);
+        foreach (Transform child in go.transform) Collect(child.gameObject, all);
+    }
+
+    // A KeyCode name, or one character (also given as Input.inputString).
+    static void Key(string key)
+    {
+        // KeyCode values of the characters are their ASCII codes, lower case ('a' is A, '5' is Alpha5), as in Unity.
+        if (key.Length == 1) UnityHost.PressKey((KeyCode)char.ToLowerInvariant(key[0]), key);
+        else UnityHost.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), key, true));
+    }
+
+    // The object and its active children as an indented tree, with what a person sees of each; objects with
+    // nothing visible in their whole subtree are left out.
+    static void Show(GameObject go, int depth)
+    {
+        if (!go.activeSelf || !Visible(go)) return;
+        Vector2 p = UnityHost.ScreenPosition(go);
+        var sb = new StringBuilder(new string(' ', depth * 2)).Append(go.name)
+            .Append(string.Format(CultureInfo.InvariantCulture, " ({0:0},{1:0})", p.x, p.y));
+        var text = go.GetComponent<Text>();
+        if (text && text.enabled) sb.Append(" \"").Append(text.text.Replace("\n", "\\n")).Append('"');
+        var toggle = go.GetComponent<Toggle>();
+        if (toggle) sb.Append(toggle.isOn ? " [on]" : " [off]");
+        var dropdown = go.GetComponent<Dropdown>();
+        if (dropdown && dropdown.value < dropdown.options.Count) sb.Append(" [option: ").Append(dropdown.options[dropdown.value].text).Append(']');
+        var input = go.GetComponent<InputField>();
+        if (input) sb.Append(" [input: \"").Append(input.text).Append("\"]");
+        var image = go.GetComponent<Image>();
+        if (image && image.enabled) sb.Append(" image:").Append(image.sprite ? image.sprite.name : "-");
+        var raw = go.GetComponent<RawImage>();
+        if (raw && raw.enabled) sb.Append(" texture:").Append(raw.texture ? raw.texture.name : "-");
+        var group = go.GetComponent<CanvasGroup>();
+        if (group && group.alpha < 1) sb.Append(string.Format(CultureInfo.InvariantCulture, " alpha={0:0.##}", group.alpha));
+        Console.WriteLine(sb);
+        foreach (Transform child in go.transform) Show(child.gameObject, depth + 1);
+    }
+
+    static bool Visible(GameObject go)
+    {
+        if (!go.activeSelf) return false;
+        if (go.GetComponent<Graphic>() || go.GetComponent<Toggle>() || go.GetComponent<Dropdown>() || go.GetComponent<InputField>())
+            return true;
+        foreach (Transform child in go.transform)
+            if (Visible(child.gameObject)) return true;
+        return false;
+    }
+}

@@ -1,0 +1,18 @@
+// Stand-in for Unity's Debug: the log goes to standard error.
+using System;
+
+namespace UnityEngine
+{
+	public static class Debug
+	{
+		public static void Log(object message) { Write("", message); }
+		public static void LogWarning(object message) { Write("Warning: ", message); }
+		public static void LogError(object message) { Write("Error: ", message); }
+		public static void LogFormat(string format, params object[] args) { Write("", string.Format(format, args)); }
+
+		static void Write(string kind, object message)
+		{
+			Console.Error.WriteLine(kind + (message == null ? "Null" : message.ToString()));
+		}
+	}
+}

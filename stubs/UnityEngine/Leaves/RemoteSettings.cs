@@ -1,0 +1,46 @@
+// Stand-in for Unity's RemoteSettings: there is no server, so the store is empty; only a test's own
+// SetForTest and RaiseUpdated calls put values in and raise Updated.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+
+namespace UnityEngine
+{
+	public static class RemoteSettings
+	{
+		public delegate void UpdatedEventHandler();
+
+		public static event UpdatedEventHandler Updated;
+
+		static readonly Dictionary<string, object> values = new Dictionary<string, object>();
+
+		public static bool HasKey(string key) { return values.ContainsKey(key); }
+		public static int GetInt(string key) { return GetInt(key, 0); }
+		public static int GetInt(string key, int defaultValue) { return Get(key, defaultValue, v => Convert.ToInt32(v, CultureInfo.InvariantCulture)); }
+		public static bool GetBool(string key) { return GetBool(key, false); }
+		public static bool GetBool(string key, bool defaultValue) { return Get(key, defaultValue, v => Convert.ToBoolean(v, CultureInfo.InvariantCulture)); }
+
+		// Stand-in only: puts a value in the store, as a download from the server would.
+		public static void SetForTest(string key, object value) { values[key] = value; }
+
+		// Stand-in only: raises Updated, as a finished download would.
+		public static void RaiseUpdated()
+		{
+			if (Updated != null)
+				Updated();
+		}
+
+		// Empties the store and drops the subscribers (called by the host's reset).
+		internal static void Forget()
+		{
+			values.Clear();
+			Updated = null;
+		}
+
+		static T Get<T>(string key, T defaultValue, Func<object, T> convert)
+		{
+			object value;
+			return values.TryGetValue(key, out value) ? convert(value) : defaultValue;
+		}
+	}
+}
