@@ -188,14 +188,16 @@ static class Program
         var input = go.GetComponent<InputField>();
         if (input) sb.Append(" [input: \"").Append(input.text).Append("\"]");
         var image = go.GetComponent<Image>();
-        if (image && image.enabled) sb.Append(" image:").Append(image.sprite ? image.sprite.name : "-");
+        if (image && image.enabled) sb.Append(" image:").Append(image.sprite ? Named(image.sprite) : "-");
         var raw = go.GetComponent<RawImage>();
-        if (raw && raw.enabled) sb.Append(" texture:").Append(raw.texture ? raw.texture.name : "-");
+        if (raw && raw.enabled) sb.Append(" texture:").Append(raw.texture ? Named(raw.texture) : "-");
         var group = go.GetComponent<CanvasGroup>();
         if (group && group.alpha < 1) sb.Append(string.Format(CultureInfo.InvariantCulture, " alpha={0:0.##}", group.alpha));
         Console.WriteLine(sb);
         foreach (Transform child in go.transform) Show(child.gameObject, depth + 1);
     }
+
+    static string Named(UnityEngine.Object asset) { return asset.name.Length > 0 ? asset.name : "(unnamed)"; }
 
     static bool Visible(GameObject go)
     {

@@ -109,21 +109,31 @@ public class PuzzlePartDockControl : MonoBehaviour
         rt.sizeDelta = Vector2.zero;
         rt.anchoredPosition = Vector2.zero;
 
+        // Docks that don't fit the column's length are drawn closer together, overlapping.
+        bool vertical = orientation == Orientation.Vertical;
+        float total = 0;
+        foreach (PuzzlePartDock dock in docks)
+        {
+            Vector2 size = dock.puzzlePart.rt.sizeDelta * dockScale;
+            total += vertical ? size.y : size.x;
+        }
+        float squeeze = total > 0 ? Mathf.Min(1, (vertical ? rt.rect.height : rt.rect.width) / total) : 1;
+
         float offset = 0;
         foreach (PuzzlePartDock dock in docks)
         {
             Vector2 size = dock.puzzlePart.rt.sizeDelta * dockScale;
             dock.rt.sizeDelta = size;
-            if (orientation == Orientation.Vertical)
+            if (vertical)
             {
                 dock.rt.anchorMin = dock.rt.anchorMax = new Vector2(0.5f, 1);
-                dock.rt.anchoredPosition = new Vector2(0, -offset - size.y / 2);
+                dock.rt.anchoredPosition = new Vector2(0, -(offset + size.y / 2) * squeeze);
                 offset += size.y;
             }
             else
             {
                 dock.rt.anchorMin = dock.rt.anchorMax = new Vector2(0, 0.5f);
-                dock.rt.anchoredPosition = new Vector2(offset + size.x / 2, 0);
+                dock.rt.anchoredPosition = new Vector2((offset + size.x / 2) * squeeze, 0);
                 offset += size.x;
             }
         }

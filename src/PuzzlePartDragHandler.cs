@@ -8,7 +8,7 @@ using UnityEngine.EventSystems;
 /// the part is a child of the puzzle control's movingRoot; in a dock it is a child of the dock, and
 /// at home a child of the puzzle root.
 /// </summary>
-public class PuzzlePartDragHandler : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDragHandler
+public class PuzzlePartDragHandler : MonoBehaviour, IPointerDownHandler, IBeginDragHandler, IDragHandler, IEndDragHandler
 {
     [Tooltip("Время полета на место, если часть отпущена рядом с ним")]
     public float goToHomeTime = 0.2f;
@@ -47,6 +47,14 @@ public class PuzzlePartDragHandler : MonoBehaviour, IBeginDragHandler, IDragHand
     Vector3
     moveOffset3;
 
+    public void OnPointerDown(PointerEventData eventData)
+    {
+        // The grab point is taken where the pointer goes down: a drag begins only after the pointer
+        // has moved a little, and the point first pressed is the one that stays under the pointer.
+        RectTransformUtility.ScreenPointToWorldPointInRectangle(rt, eventData.position, eventData.pressEventCamera, out moveOffset3);
+        moveOffset3 -= rt.TransformPoint(Vector3.zero);
+    }
+
     public void OnBeginDrag(PointerEventData eventData)
     {
         // Only a part waiting in its dock can be picked up.
@@ -55,9 +63,6 @@ public class PuzzlePartDragHandler : MonoBehaviour, IBeginDragHandler, IDragHand
             return;
         }
         isDragging = true;
-
-        RectTransformUtility.ScreenPointToWorldPointInRectangle(rt, eventData.position, eventData.pressEventCamera, out moveOffset3);
-        moveOffset3 -= rt.TransformPoint(Vector3.zero);
 
         // The dock keeps its place while the part is out of it.
         StartMoving(JigsawPuzzlePart.State.Dragging);

@@ -1,0 +1,113 @@
+// Test helper: starts the game's scenes (src/Start) in the engine stand-in, with a temporary PlayerPrefs file,
+// and drives them as the example player does: frames of game time, pointer and key input.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Runtime.CompilerServices;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+static class Game
+{
+    public static readonly List<string> Output = new List<string>();
+
+    static string FindResources([CallerFilePath] string here = "")
+    {
+        return Path.Combine(Path.GetDirectoryName(here), "..", "src", "Resources");
+    }
+
+    /// <summary>A first run: fresh PlayerPrefs; prepare runs before the first scene loads.</summary>
+    public static void Start(Action prepare = null)
+    {
+        UnityHost.PlayerPrefsPath = Path.Combine(Path.GetTempPath(), "jigsaw-test-" + Guid.NewGuid().ToString("N") + ".txt");
+        Restart(prepare);
+    }
+
+    /// <summary>A new run of the game on the same PlayerPrefs file: the engine and every static of the game start anew.</summary>
+    public static void Restart(Action prepare = null)
+    {
+        UnityHost.Reset();
+        foreach (Type t in typeof(GameScenes).Assembly.GetTypes())
+        {
+            if (t.TypeInitializer != null && !t.ContainsGenericParameters)
+            {
+                t.TypeInitializer.Invoke(null, null);
+            }
+        }
+        UnityHost.Reset();
+        UnityHost.ResourcesPath = FindResources();
+        Output.Clear();
+        UnityHost.Output = Output.Add;
+        UnityHost.RegisterScene("MainMenu", GameScenes.BuildMainMenu);
+        UnityHost.RegisterScene("LevelMenu", GameScenes.BuildLevelMenu);
+        UnityHost.RegisterScene("PuzzlePlay", GameScenes.BuildPuzzlePlay);
+        if (prepare != null) prepare();
+        SceneManager.LoadScene("MainMenu");
+        Run(1);
+    }
+
+    public static void Run(float seconds) { UnityHost.Run(seconds); }
+
+    public static List<GameObject> All()
+    {
+        var all = new List<GameObject>();
+        foreach (GameObject root in UnityHost.RootObjects()) Collect(root, all);
+        return all;
+    }
+
+    static void Collect(GameObject go, List<GameObject> all)
+    {
+        if (!go.activeInHierarchy) return;
+        all.Add(go);
+        foreach (Transform child in go.transform) Collect(child.gameObject, all);
+    }
+
+    /// <summary>The first active object of that name, else the first whose name begins with it; null if none.</summary>
+    public static GameObject Find(string name)
+    {
+        var all = All();
+        return all.FirstOrDefault(go => go.name == name) ?? all.FirstOrDefault(go => go.name.StartsWith(name, StringComparison.Ordinal));
+    }
+
+    public static GameObject Get(string name)
+    {
+        GameObject go = Find(name);
+        Assert.True(go != null, "no active object " + name);
+        return go;
+    }
+
+    public static T Get<T>() where T : Component
+    {
+        T c = All().Select(go => go.GetComponent<T>()).FirstOrDefault(x => x != null);
+        Assert.True(c != null, "no active " + typeof(T).Name);
+        return c;
+    }
+
+    /// <summary>Clicks the object and runs half a second, as the player does after each command.</summary>
+    public static void Click(string name)
+    {
+        Assert.True(UnityHost.Click(Get(name)), "click not handled: " + name);
+        Run(0.5f);
+    }
+
+    public static void Drag(GameObject go, Vector2 to)
+    {
+        Assert.True(UnityHost.Drag(go, to), "drag not handled: " + go.name);
+        Run(0.5f);
+    }
+
+    public static void Key(KeyCode key)
+    {
+        UnityHost.PressKey(key);
+        Run(0.5f);
+    }
+
+    public static string Texts(GameObject root)
+    {
+        return string.Join("|", root.GetComponentsInChildren<UnityEngine.UI.Text>().Select(t => t.text));
+    }
+}
