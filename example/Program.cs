@@ -3,6 +3,8 @@
 // build order, loads MainMenu and runs frames at 60 per second of game time (simulated, not waiting for the clock),
 // reading typed commands one a line from standard input (so a session can come from a file):
 //   show | click NAME | drag NAME X Y | select NAME INDEX | type NAME TEXT | key KEY | wait SECONDS | resize W H | quit
+// NAME picks the first active object of that name, else the first whose name begins with it; NAME#N picks the N-th
+// (clones share a name: click MainMenuItem#4). Lines starting with # are skipped; input from a file is echoed.
 // After each command it runs half a second of game time. Application.OpenURL and sounds print a line to standard
 // output, Debug.Log goes to standard error.
 // Options: --resources PATH (default: src/Resources found walking up from the current directory, then from the
@@ -40,7 +42,6 @@ static class Program
         }
         prefs = prefs ?? Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.DoNotVerify),
             "AnimalJigsaw", "PlayerPrefs.txt");
-        Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(prefs)));
         UnityHost.ResourcesPath = resources;
         UnityHost.PlayerPrefsPath = prefs;
 
@@ -59,6 +60,8 @@ static class Program
             if (line == "quit") break;
             try {
                 Execute(line);
+            } catch (CommandException e) {
+                Console.WriteLine("(" + e.Message + ")");
             } catch (Exception e) {
                 Console.Error.WriteLine(e);
             }
@@ -115,7 +118,7 @@ static class Program
                 UnityHost.Resize((int)Number(a[0]), (int)Number(a[1]));
                 break;
             default:
-                throw new ArgumentException("unknown command: " + verb);
+                throw new CommandException("unknown command: " + verb);
         }
     }
 
@@ -135,25 +138,36 @@ static class Program
 
     static void Need(List<string> a, int count)
     {
-        if (a.Count < count) throw new ArgumentException("missing argument");
+        if (a.Count < count) throw new CommandException("missing argument");
     }
 
-    static float Number(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
+    static float Number(string s)
+    {
+        float f;
+        if (!float.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out f)) throw new CommandException("not a number: " + s);
+        return f;
+    }
 
     static void Report(bool handled, string line)
     {
         if (!handled) Console.WriteLine("(nothing handled: " + line + ")");
     }
 
-    // The first active object of that name, else the first whose name begins with it (depth first, roots in order).
+    // The N-th (default first) active object of that name, else of those whose name begins with it (depth first,
+    // roots in order).
     static GameObject Find(string name, Type component = null)
     {
+        string what = name;
+        int n = 1, hash = name.LastIndexOf('#');
+        if (hash > 0 && int.TryParse(name.Substring(hash + 1), out n)) name = name.Substring(0, hash);
+        else n = 1;
         var all = new List<GameObject>();
         foreach (GameObject root in UnityHost.RootObjects()) Collect(root, all);
         all = all.Where(go => component == null || go.GetComponent(component) != null).ToList();
-        GameObject found = all.FirstOrDefault(go => go.name == name) ?? all.FirstOrDefault(go => go.name.StartsWith(name, StringComparison.Ordinal));
-        if (found == null) throw new ArgumentException("no active object: " + name);
-        return found;
+        var matches = all.Where(go => go.name == name).ToList();
+        if (matches.Count == 0) matches = all.Where(go => go.name.StartsWith(name, StringComparison.Ordinal)).ToList();
+        if (n < 1 || n > matches.Count) throw new CommandException("no active object: " + what);
+        return matches[n - 1];
     }
 
     static void Collect(GameObject go, List<GameObject> all)
@@ -168,7 +182,11 @@ static class Program
     {
         // KeyCode values of the characters are their ASCII codes, lower case ('a' is A, '5' is Alpha5), as in Unity.
         if (key.Length == 1) UnityHost.PressKey((KeyCode)char.ToLowerInvariant(key[0]), key);
-        else UnityHost.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), key, true));
+        else {
+            KeyCode code;
+            if (!Enum.TryParse(key, true, out code)) throw new CommandException("no such key: " + key);
+            UnityHost.PressKey(code);
+        }
     }
 
     // The object and its active children as an indented tree, with what a person sees of each; objects with
@@ -195,6 +213,11 @@ static class Program
         if (group && group.alpha < 1) sb.Append(string.Format(CultureInfo.InvariantCulture, " alpha={0:0.##}", group.alpha));
         Console.WriteLine(sb);
         foreach (Transform child in go.transform) Show(child.gameObject, depth + 1);
+    }
+
+    class CommandException : Exception
+    {
+        public CommandException(string message) : base(message) { }
     }
 
     static string Named(UnityEngine.Object asset) { return asset.name.Length > 0 ? asset.name : "(unnamed)"; }
