@@ -1,28 +1,394 @@
+// Issue 7, jobs 6 to 12 (gate, purchases, reward video, interstitials, about, rate prompt, cross-promo),
+// then the lock assignment and run-day counting rules.
 using System;
-using System.Diagnostics;
+using System.Globalization;
+using System.Linq;
+using System.Reflection;
+using System.Reflection.Emit;
+using AppodealAds.Unity.Api;
+using JALMENIA.GoogleDoc;
 using UnityEngine;
+using UnityEngine.Purchasing;
 using Xunit;
-using Xunit.Abstractions;
 
-public class T2Probe
+namespace DialogAndStore
 {
-    readonly ITestOutputHelper o;
-    public T2Probe(ITestOutputHelper o) { this.o = o; }
-    [Fact]
-    public void Probe()
+    static class T2
     {
-        var sw = Stopwatch.StartNew();
-        Game.Start(() => PlayerPrefs.SetString("Language", "en"));
-        o.WriteLine("start " + sw.ElapsedMilliseconds);
-        sw.Restart();
-        Game.Run(120);
-        o.WriteLine("run120 " + sw.ElapsedMilliseconds);
-        o.WriteLine("appodeal cctor " + (typeof(AppodealAds.Unity.Api.Appodeal).TypeInitializer != null));
-        o.WriteLine("purchaser cctor " + (typeof(Purchaser).TypeInitializer != null));
-        o.WriteLine("UP cctor " + (typeof(UnityEngine.Purchasing.UnityPurchasing).TypeInitializer != null));
-        o.WriteLine("adman cctor " + (typeof(AdMan).TypeInitializer != null));
-        o.WriteLine("doyoulike cctor " + (typeof(DoYouLikeThisApp).TypeInitializer != null));
-        o.WriteLine(string.Join("\n", Game.Output));
-        throw new Exception("show");
+        static readonly string[] Names = { "zero", "one", "two", "three", "four", "five", "six", "seven", "eight", "nine" };
+
+        /// <summary>Game.Start/Restart, English chosen. Game.Restart's TypeInitializer.Invoke does nothing on .NET 10
+        /// (a type is initialized once a process), so before the first scene every static of the game is cleared
+        /// and its type initializer's body run again, as in a new run of the app.</summary>
+        public static void Start(Action prepare = null) { Game.Start(Fresh(prepare)); }
+        public static void Restart(Action prepare = null) { Game.Restart(Fresh(prepare)); }
+
+        static Action Fresh(Action prepare)
+        {
+            return () => {
+                var types = typeof(GameScenes).Assembly.GetTypes().Where(t => !t.ContainsGenericParameters)
+                    .OrderBy(t => t.Namespace == null ? 1 : 0).ToList();   // the plug-ins first
+                foreach (Type t in types)
+                    foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                        if (!f.IsLiteral && !f.IsInitOnly)
+                            f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
+                foreach (Type t in types.Where(t => t.TypeInitializer != null))
+                {
+                    var body = new DynamicMethod("cctor", null, Type.EmptyTypes, t, true);
+                    ILGenerator il = body.GetILGenerator();
+                    il.Emit(OpCodes.Call, t.TypeInitializer);
+                    il.Emit(OpCodes.Ret);
+                    body.Invoke(null, null);
+                }
+                MyLang.Language = LangCode.en;
+                if (prepare != null) prepare();
+            };
+        }
+
+        /// <summary>Prepare: today is run day n (n - 1 days counted, the last one yesterday).</summary>
+        public static Action RunDay(int n)
+        {
+            return () => {
+                PlayerPrefs.SetInt("RunDayCount", n - 1);
+                PlayerPrefs.SetString("LastRunDay", Day(-1));
+            };
+        }
+
+        public static string Day(int offset)
+        {
+            return DateTime.Today.AddDays(offset).ToString("yyyy-MM-dd", CultureInfo.InvariantCulture);
+        }
+
+        public static string Text(string name) { return Game.Texts(Game.Get(name)); }
+
+        /// <summary>The code the gate shows by name ("four, seven" gives "47").</summary>
+        public static string Code()
+        {
+            return string.Concat(Text("DigitsToEnter").Split(", ").Select(n => Array.IndexOf(Names, n).ToString()));
+        }
+
+        /// <summary>Types the shown code and waits for the gate to close and its receiver to act.</summary>
+        public static void PassGate()
+        {
+            foreach (char d in Code()) Game.Click("Digit" + d);
+            Game.Run(1.5f);
+            Assert.Null(Game.Find("ParentalGate(Clone)"));
+        }
+
+        static MainMenuItem Sea()
+        {
+            return Game.All().Where(go => go.name == "MainMenuItem(Clone)").ElementAt(3).GetComponent<MainMenuItem>();
+        }
+
+        public static bool SeaLocked()
+        {
+            Game.Run(0.1f);
+            return Sea().lockImage.gameObject.activeSelf;
+        }
+
+        public static void ClickSea()
+        {
+            Assert.True(UnityHost.Click(Sea().gameObject));
+            Game.Run(0.5f);
+        }
+
+        public static bool Opened(string url) { return Game.Output.Contains("open " + url); }
+
+        public const string Utm = "&referrer=utm_source%3Dtorvotor-app%26utm_medium%3DAnimalJigsaw%26utm_term%3D0";
+    }
+
+    public class ParentalGateTests
+    {
+        [Fact]
+        public void ShowsDigitsByName_AcceptsThem_ClearsWrongOnes_Cancels()
+        {
+            T2.Start();
+            Game.Click("BuyButton");
+            string shown = T2.Text("DigitsToEnter");
+            Assert.Matches("^[a-z]+, [a-z]+$", shown);
+            string code = T2.Code();
+            Game.Click("Digit" + code[1]);
+            Assert.Equal(code.Substring(1), T2.Text("DigitsEntered"));
+            Game.Click("Digit" + code[0]);   // the code's digits differ, so this order is wrong
+            Game.Run(1);
+            Assert.Equal("", T2.Text("DigitsEntered"));
+            Assert.Equal(shown, T2.Text("DigitsToEnter"));
+            Assert.Null(Game.Find("BuyDialog(Clone)"));
+
+            T2.PassGate();   // BuyButton's ParentalGateOpenPopUp gets ParentalGateAccept and opens the buy dialog
+            Game.Get("BuyDialog(Clone)");
+            Game.Click("BuyCloseButton");
+            Game.Run(1);
+
+            Game.Click("BuyButton");
+            Game.Click("GateCancelButton");
+            Game.Run(1.5f);
+            Assert.Null(Game.Find("ParentalGate(Clone)"));
+            Assert.Null(Game.Find("BuyDialog(Clone)"));
+        }
+    }
+
+    public class PurchaseTests
+    {
+        [Fact]
+        public void BuyingFails_ReceiptsTurnFullVersionAndCategory_LostReceiptTurnsBack()
+        {
+            T2.Start();
+            Game.Click("BuyButton");
+            T2.PassGate();
+            Game.Click("BuyFullVersionButton");
+            Assert.Null(Game.Find("MessagePopup(Clone)"));   // the gate comes first
+            T2.PassGate();
+            Assert.Equal("Purchase failed.\n(PaymentDeclined)", T2.Text("MessageText"));
+            Assert.False(AppInfo.IsFullVersion);
+            Game.Click("MessageCloseButton");
+            Game.Run(1);
+            Assert.True(T2.SeaLocked());
+
+            UnityPurchasing.GiveReceiptForTest("animaljigsaw.full_version");
+            Assert.True(AppInfo.IsFullVersion);
+            Assert.False(T2.SeaLocked());
+            UnityPurchasing.DropReceiptForTest("animaljigsaw.full_version");
+            Purchaser.purchaser.UpdatePurchases();
+            Assert.False(AppInfo.IsFullVersion);
+            Assert.True(T2.SeaLocked());
+
+            UnityPurchasing.GiveReceiptForTest("animaljigsaw.sea");
+            Assert.True(PuzzleLevels.FindCategoryByName("sea").IsPurchased);
+            Assert.False(AppInfo.IsFullVersion);
+            Assert.False(T2.SeaLocked());
+            UnityPurchasing.DropReceiptForTest("animaljigsaw.sea");
+            Purchaser.purchaser.UpdatePurchases();
+            Assert.True(T2.SeaLocked());
+        }
+    }
+
+    public class RewardVideoTests
+    {
+        [Fact]
+        public void NoVideoShowsMessage_WatchedVideoUnlocksCategoryForAWhile()
+        {
+            T2.Start();
+            Game.Run(15);   // Appodeal starts 15 s after launch
+            T2.ClickSea();
+            Game.Get("RewardDialog(Clone)");
+            Assert.Equal("No video now", T2.Text("WatchVideoButton"));
+            Game.Click("WatchVideoButton");
+            Assert.Equal(MyLang.Get("RewardedVideoNotAvailableMessage"), T2.Text("MessageText"));
+            Game.Click("MessageCloseButton");
+            Game.Run(1);
+
+            Appodeal.LoadForTest(Appodeal.REWARDED_VIDEO);
+            Game.Run(0.1f);
+            Assert.Equal("Watch a video", T2.Text("WatchVideoButton"));
+            Game.Click("WatchVideoButton");
+            Assert.False(PuzzleLevels.currentCategory.IsCategoryUnlocked());   // the gate comes first
+            T2.PassGate();
+            Assert.Equal("Sea", T2.Text("CategoryLabel"));
+            Assert.Equal(PuzzleLevels.GetPuzzleList("sea").Count, Game.All().Count(go => go.name == "MenuItemBevel(Clone)"));
+            float unlock = Game.Get<AdMan>().RewardVideoUnlockMinutes * 60;
+            Assert.InRange(PuzzleLevels.FindCategoryByName("sea").GetTimeToLock(), unlock - 5, unlock);
+        }
+    }
+
+    public class InterstitialTests
+    {
+        static void Complete(int puzzles)
+        {
+            for (int i = 0; i < puzzles; i++) AdMan.Notify(AdMan.AdNotification.PuzzleCompleted);
+        }
+
+        /// <summary>The loaded interstitial is shown when the next puzzle begins, not before.</summary>
+        static bool ShownBeforeNextPuzzle()
+        {
+            Assert.True(MyAppodeal.IsLoadedInterstitial());
+            AdMan.Notify(AdMan.AdNotification.BeforePlayPuzzle);
+            return !MyAppodeal.IsLoadedInterstitial();
+        }
+
+        /// <summary>The time between interstitials, shortened through the remote settings as the game reads them.</summary>
+        static AdMan Seconds(int seconds)
+        {
+            RemoteSettings.SetForTest("SecondsBetweenInterstitials", seconds);
+            RemoteSettings.RaiseUpdated();
+            return Game.Get<AdMan>();
+        }
+
+        [Fact]
+        public void ShownAfterEnoughPuzzlesOnceTheTimeHasPassed()
+        {
+            T2.Start(T2.RunDay(3));
+            AdMan adMan = Seconds(5);
+            Assert.Equal(3, adMan.FirstInterstitialRunday);
+            Appodeal.LoadForTest(Appodeal.INTERSTITIAL);
+            Complete(adMan.PuzzlesBetweenInterstitials);
+            Assert.False(ShownBeforeNextPuzzle());   // too soon
+
+            Game.Run(adMan.SecondsBetweenInterstitials + 1);
+            Complete(1);   // the puzzles count over the wait
+            Assert.True(ShownBeforeNextPuzzle());
+
+            Appodeal.LoadForTest(Appodeal.INTERSTITIAL);
+            Game.Run(adMan.SecondsBetweenInterstitials + 1);
+            Complete(adMan.PuzzlesBetweenInterstitials - 1);   // counted anew after the show
+            Assert.False(ShownBeforeNextPuzzle());
+            Complete(1);
+            Assert.True(ShownBeforeNextPuzzle());
+        }
+
+        [Fact]
+        public void NeverBeforeFirstRundayNorOnceACategoryIsPurchased()
+        {
+            T2.Start(T2.RunDay(2));
+            Seconds(0);
+            Appodeal.LoadForTest(Appodeal.INTERSTITIAL);
+            Complete(3);
+            Assert.False(ShownBeforeNextPuzzle());
+
+            T2.Restart(T2.RunDay(3));
+            Seconds(0);
+            Appodeal.LoadForTest(Appodeal.INTERSTITIAL);
+            Complete(3);
+            Assert.True(ShownBeforeNextPuzzle());
+            UnityPurchasing.GiveReceiptForTest("animaljigsaw.sea");
+            Appodeal.LoadForTest(Appodeal.INTERSTITIAL);
+            Game.Run(0.1f);
+            Complete(3);
+            Assert.False(ShownBeforeNextPuzzle());
+        }
+    }
+
+    public class AboutTests
+    {
+        static void OpenLink(string button, string url)
+        {
+            Game.Click("AboutButton");
+            Game.Click(button);
+            Assert.False(T2.Opened(url));   // the gate comes first
+            T2.PassGate();
+            Assert.True(T2.Opened(url), url + " not in " + string.Join(" ", Game.Output));
+            Assert.Null(Game.Find("AboutDialog(Clone)"));
+        }
+
+        [Fact]
+        public void VersionLabel_LinksOpenThroughGate_RateLinkMarksReviewVisited()
+        {
+            T2.Start(() => DoYouLikeThisApp.IsUserAskedForRating = true);   // so the rate button shows
+            Game.Click("AboutButton");
+            Assert.Equal("Version 0.7 (Free)", T2.Text("VersionLabel"));
+            Assert.Null(Game.Find("VKButton"));   // Russian only
+            Game.Click("AboutCloseButton");
+            Game.Run(1);
+
+            OpenLink("WebsiteButton", "http://torvotor.example/?app=aj");
+            OpenLink("AllAppsButton", "https://play.google.com/store/apps/developer?id=TORVOTOR");
+            OpenLink("EmailButton", "mailto:support@torvotor.example?subject=[Android-AnimalJigsaw-en]");
+            Assert.False(RateNowSign.IsReviewLinkVisited);
+            OpenLink("RateButton", "market://details?id=net.torvotor.AnimalJigsaw" + T2.Utm);
+            Assert.True(RateNowSign.IsReviewLinkVisited);
+        }
+    }
+
+    public class RatePromptTests
+    {
+        static bool Prompted()
+        {
+            Game.Run(1.5f);
+            return Game.Find("DoYouLikeDialog(Clone)") != null;
+        }
+
+        static bool RateButtonShown()
+        {
+            Game.Click("AboutButton");
+            return Game.Find("RateButton") != null;
+        }
+
+        [Fact]
+        public void OpensOnceFromRunDay_AnswersRecorded_RateButtonHiddenAfterNo()
+        {
+            T2.Start(T2.RunDay(2));
+            Assert.False(Prompted());
+            T2.Restart(T2.RunDay(3));
+            Assert.True(Prompted());
+            Assert.True(DoYouLikeThisApp.IsUserAskedForRating);
+            Game.Click("LikeNoButton");
+            Assert.True(DoYouLikeThisApp.UserDislikeTheApp);
+            Assert.False(RateButtonShown());
+
+            T2.Restart();
+            Assert.False(Prompted());   // asked once already
+
+            T2.Restart(() => DoYouLikeThisApp.IsUserAskedForRating = false);
+            Assert.True(Prompted());
+            Game.Click("LikeYesButton");
+            Assert.False(DoYouLikeThisApp.UserDislikeTheApp);
+            Game.Get("RateDialog(Clone)");
+
+            T2.Restart(() => { DoYouLikeThisApp.IsUserAskedForRating = false; DoYouLikeThisApp.UserDislikeTheApp = true; });
+            Assert.True(Prompted());
+            Game.Click("LikeCloseButton");
+            Assert.False(DoYouLikeThisApp.UserDislikeTheApp);
+            Game.Run(1);
+            Assert.True(RateButtonShown());
+        }
+    }
+
+    public class CrossPromoTests
+    {
+        [Fact]
+        public void TilesHideCurrentApp_ShowOthersNames_OpenStorePagesThroughGate()
+        {
+            T2.Start();
+            Game.Click("AboutButton");
+            Assert.Null(Game.Find("AdBlock-AnimalJigsaw"));
+            Assert.Equal("Puzzles for Kids", T2.Text("AdBlock-PuzzlesForKids"));
+            Assert.Equal("Safari Puzzles", T2.Text("AdBlock-SafariPuzzles"));
+            Assert.Equal("Dino Puzzles", T2.Text("AdBlock-DinoPuzzles"));
+            Game.Click("AdBlock-SafariPuzzles");
+            string url = "market://details?id=net.torvotor.SafariPuzzles" + T2.Utm;
+            Assert.False(T2.Opened(url));
+            T2.PassGate();
+            Assert.True(T2.Opened(url), string.Join(" ", Game.Output));
+        }
+    }
+
+    public class LockAssignmentTests
+    {
+        [Fact]
+        public void FirstThreeCategoriesFree_PaidOneUnlocksForTheRewardTimeOnly()
+        {
+            T2.Start();
+            Assert.Equal(new[] { "pets", "farm", "forest", "sea" }, PuzzleLevels.categories.Select(c => c.Name));
+            Assert.Equal(new[] { true, true, true, false }, PuzzleLevels.categories.Select(c => c.IsFree));
+            PuzzleCategory sea = PuzzleLevels.FindCategoryByName("sea");
+            Assert.False(sea.IsCategoryUnlocked());
+            sea.UnlockTemporary(10);
+            Assert.True(sea.IsCategoryUnlocked());
+            Assert.False(T2.SeaLocked());
+            Game.Run(10.5f);
+            Assert.False(sea.IsCategoryUnlocked());
+            Assert.True(T2.SeaLocked());
+            Assert.False(PuzzleLevels.IsCategoryUnlocked("unknown"));
+        }
+    }
+
+    public class RunDayCountingTests
+    {
+        [Fact]
+        public void CountsDaysNotLaunches_DaysFromInstall()
+        {
+            T2.Start();
+            Assert.Equal(1, DaysFromInstall.GetRunDayCount());
+            Assert.Equal("0", DaysFromInstall.GetDaysStr());
+            T2.Restart();
+            Assert.Equal(1, DaysFromInstall.GetRunDayCount());   // same day
+
+            T2.Restart(() => { PlayerPrefs.SetString("LastRunDay", T2.Day(-2)); PlayerPrefs.SetString("InstallDay", T2.Day(-5)); });
+            Assert.Equal(2, DaysFromInstall.GetRunDayCount());
+            Assert.Equal(5, DaysFromInstall.GetDays("InstallDay"));
+            Assert.Equal(0, DaysFromInstall.GetDays("NeverSet"));
+            T2.Restart();
+            Assert.Equal(2, DaysFromInstall.GetRunDayCount());
+        }
     }
 }

@@ -4,6 +4,8 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Reflection.Emit;
 using System.Runtime.CompilerServices;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -31,23 +33,42 @@ static class Game
     public static void Restart(Action prepare = null)
     {
         UnityHost.Reset();
-        foreach (Type t in typeof(GameScenes).Assembly.GetTypes())
-        {
-            if (t.TypeInitializer != null && !t.ContainsGenericParameters)
-            {
-                t.TypeInitializer.Invoke(null, null);
-            }
-        }
-        UnityHost.Reset();
         UnityHost.ResourcesPath = FindResources();
         Output.Clear();
         UnityHost.Output = Output.Add;
+        ResetStatics();
+        if (prepare != null) prepare();
         UnityHost.RegisterScene("MainMenu", GameScenes.BuildMainMenu);
         UnityHost.RegisterScene("LevelMenu", GameScenes.BuildLevelMenu);
         UnityHost.RegisterScene("PuzzlePlay", GameScenes.BuildPuzzlePlay);
-        if (prepare != null) prepare();
         SceneManager.LoadScene("MainMenu");
         Run(1);
+    }
+
+    /// <summary>Every static field of the game (and of the plug-in stand-ins compiled with it) back to its default, then
+    /// each static initializer run again: field initializers first, then the static constructors in the order they
+    /// read each other. TypeInitializer.Invoke does not run an initializer that has run; a call from IL does.</summary>
+    static void ResetStatics()
+    {
+        string[] constructors = { "MyLang", "AppInfo", "PuzzleLevels" };
+        Type[] types = typeof(GameScenes).Assembly.GetTypes().Where(t => !t.ContainsGenericParameters)
+            .OrderBy(t => Array.IndexOf(constructors, t.Name)).ToArray();
+        foreach (Type t in types) RuntimeHelpers.RunClassConstructor(t.TypeHandle);
+        foreach (Type t in types)
+        {
+            foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+            {
+                if (!f.IsLiteral && !f.IsInitOnly) f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
+            }
+        }
+        foreach (Type t in types.Where(t => t.TypeInitializer != null))
+        {
+            var rerun = new DynamicMethod("rerun", null, Type.EmptyTypes, t.Module, true);
+            ILGenerator il = rerun.GetILGenerator();
+            il.Emit(OpCodes.Call, t.TypeInitializer);
+            il.Emit(OpCodes.Ret);
+            ((Action)rerun.CreateDelegate(typeof(Action)))();
+        }
     }
 
     public static void Run(float seconds) { UnityHost.Run(seconds); }
