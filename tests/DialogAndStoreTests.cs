@@ -3,8 +3,6 @@
 using System;
 using System.Globalization;
 using System.Linq;
-using System.Reflection;
-using System.Reflection.Emit;
 using AppodealAds.Unity.Api;
 using JALMENIA.GoogleDoc;
 using UnityEngine;
@@ -17,29 +15,13 @@ namespace DialogAndStore
     {
         static readonly string[] Names = { "zero", "one", "two", "three", "four", "five", "six", "seven", "eight", "nine" };
 
-        /// <summary>Game.Start/Restart, English chosen. Game.Restart's TypeInitializer.Invoke does nothing on .NET 10
-        /// (a type is initialized once a process), so before the first scene every static of the game is cleared
-        /// and its type initializer's body run again, as in a new run of the app.</summary>
-        public static void Start(Action prepare = null) { Game.Start(Fresh(prepare)); }
-        public static void Restart(Action prepare = null) { Game.Restart(Fresh(prepare)); }
+        /// <summary>Game.Start/Restart, English chosen.</summary>
+        public static void Start(Action prepare = null) { Game.Start(English(prepare)); }
+        public static void Restart(Action prepare = null) { Game.Restart(English(prepare)); }
 
-        static Action Fresh(Action prepare)
+        static Action English(Action prepare)
         {
             return () => {
-                var types = typeof(GameScenes).Assembly.GetTypes().Where(t => !t.ContainsGenericParameters)
-                    .OrderBy(t => t.Namespace == null ? 1 : 0).ToList();   // the plug-ins first
-                foreach (Type t in types)
-                    foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                        if (!f.IsLiteral && !f.IsInitOnly)
-                            f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
-                foreach (Type t in types.Where(t => t.TypeInitializer != null))
-                {
-                    var body = new DynamicMethod("cctor", null, Type.EmptyTypes, t, true);
-                    ILGenerator il = body.GetILGenerator();
-                    il.Emit(OpCodes.Call, t.TypeInitializer);
-                    il.Emit(OpCodes.Ret);
-                    body.Invoke(null, null);
-                }
                 MyLang.Language = LangCode.en;
                 if (prepare != null) prepare();
             };

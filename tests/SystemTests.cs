@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
-using System.Runtime.CompilerServices;
 using System.Text;
 using JALMENIA.GoogleDoc;
 using UnityEngine;
@@ -16,19 +15,6 @@ namespace SystemTests
 {
     static class Play
     {
-        static string Resources([CallerFilePath] string here = "")
-        {
-            return Path.Combine(Path.GetDirectoryName(here), "..", "src", "Resources");
-        }
-
-        /// <summary>Game.Start with the resources folder set before the game's static constructors run
-        /// (Game.Restart sets it after them, so the first test of a run finds no levels sheet).</summary>
-        public static void Start(Action prepare = null)
-        {
-            UnityHost.ResourcesPath = Resources();
-            Game.Start(prepare);
-        }
-
         /// <summary>Main menu -> first category -> first puzzle, and waits until the parts are docked.</summary>
         public static void EnterPuzzle()
         {
@@ -59,7 +45,7 @@ namespace SystemTests
         [Fact]
         public void OnlyTheTopMostBackKeyEventAnswersEscape()
         {
-            Play.Start();
+            Game.Start();
             Game.Click("AboutButton");
             Game.Click("WebsiteButton");
             Assert.NotNull(Game.Find("ParentalGate(Clone)"));
@@ -98,7 +84,7 @@ namespace SystemTests
         [Fact]
         public void ClicksToggleProfilerAndDebugPanel_TesterBuildsTypedGrid()
         {
-            Play.Start();
+            Game.Start();
             Assert.Null(Game.Find("DebugModeLabel"));
             ClickTimes("ProfilerLogo", 4);
             Assert.False(AppInfo.IsDebugMode);
@@ -129,7 +115,7 @@ namespace SystemTests
         [Fact]
         public void PFinishesThePuzzleOnlyInDebugMode()
         {
-            Play.Start();
+            Game.Start();
             Play.EnterPuzzle();
             Game.Key(KeyCode.P);
             Game.Run(2);
@@ -148,7 +134,7 @@ namespace SystemTests
         [Fact]
         public void TapPopsABalloon_GeneratorClosesWhenDone()
         {
-            Play.Start();
+            Game.Start();
             Play.EnterPuzzle();
             Game.Click("DebugPlayButton");
             for (int i = 0; i < 40 && Game.Find("Balloon(Clone)") == null; i++) Game.Run(0.25f);
@@ -173,7 +159,7 @@ namespace SystemTests
         [Fact]
         public void DockCountAndPuzzleScaleFollowTheScreen()
         {
-            Play.Start();
+            Game.Start();
             Play.EnterPuzzle();
             Assert.Equal(2, Play.DockColumns());
             Assert.Equal(0.937f, Play.PanelScale(), 2);
@@ -199,7 +185,7 @@ namespace SystemTests
         [Fact]
         public void MusicFollowsTheSetting_CreditsShow()
         {
-            Play.Start();
+            Game.Start();
             Assert.Contains("play music", Game.Output);
             Assert.True(MusicPlaying());
 
@@ -230,7 +216,7 @@ namespace SystemTests
             CultureInfo culture = CultureInfo.CurrentUICulture;
             try {
                 CultureInfo.CurrentUICulture = new CultureInfo("de-DE");
-                Play.Start();
+                Game.Start();
                 Assert.Equal(LangCode.de, MyLang.Language);
                 Assert.Equal("Tierpuzzles", Game.Texts(Game.Get("Header")));
 
@@ -273,7 +259,7 @@ namespace SystemTests
         [Fact]
         public void StoreLinksAndVersion()
         {
-            Play.Start();
+            Game.Start();
             string param = "&referrer=utm_source%3Dtorvotor-app%26utm_medium%3DAnimalJigsaw";
             Assert.Equal("market://details?id=net.torvotor.AnimalJigsaw" + param + "%26utm_term%3D0", AppInfo.AppRateURL);
             Assert.Equal("http://play.google.com/store/apps/details?id=x.y" + param + "%26utm_term%3D0",
@@ -290,7 +276,7 @@ namespace SystemTests
         [Fact]
         public void CanDragImageAlfa_OpaqueYesTransparentNo()
         {
-            Play.Start();
+            Game.Start();
             var tex = new Texture2D(2, 1);
             tex.SetPixel(0, 0, new Color(1, 0, 0, 1));
             tex.SetPixel(1, 0, new Color(1, 0, 0, 0));
