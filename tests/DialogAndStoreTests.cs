@@ -16,16 +16,8 @@ namespace DialogAndStore
         static readonly string[] Names = { "zero", "one", "two", "three", "four", "five", "six", "seven", "eight", "nine" };
 
         /// <summary>Game.Start/Restart, English chosen.</summary>
-        public static void Start(Action prepare = null) { Game.Start(English(prepare)); }
-        public static void Restart(Action prepare = null) { Game.Restart(English(prepare)); }
-
-        static Action English(Action prepare)
-        {
-            return () => {
-                MyLang.Language = LangCode.en;
-                if (prepare != null) prepare();
-            };
-        }
+        public static void Start(Action prepare = null) { Game.Start(Game.English(prepare)); }
+        public static void Restart(Action prepare = null) { Game.Restart(Game.English(prepare)); }
 
         /// <summary>Prepare: today is run day n (n - 1 days counted, the last one yesterday).</summary>
         public static Action RunDay(int n)

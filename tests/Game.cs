@@ -71,6 +71,12 @@ static class Game
         }
     }
 
+    /// <summary>A prepare step that chooses English first, so that the texts asserted on don't depend on the machine's language.</summary>
+    public static Action English(Action prepare = null)
+    {
+        return () => { MyLang.Language = JALMENIA.GoogleDoc.LangCode.en; if (prepare != null) prepare(); };
+    }
+
     public static void Run(float seconds) { UnityHost.Run(seconds); }
 
     public static List<GameObject> All()

@@ -10,11 +10,7 @@ using Xunit;
 
 public class MenuAndPuzzleTests
 {
-    // English, so that the texts asserted on don't depend on the machine's language.
-    static void Start(Action prepare = null)
-    {
-        Game.Start(() => { MyLang.Language = LangCode.en; if (prepare != null) prepare(); });
-    }
+    static void Start(Action prepare = null) { Game.Start(Game.English(prepare)); }
 
     static GameObject[] All(string name) { return Game.All().Where(g => g.name == name).ToArray(); }
 
