@@ -4,7 +4,6 @@ using System;
 using System.Globalization;
 using System.Linq;
 using AppodealAds.Unity.Api;
-using JALMENIA.GoogleDoc;
 using UnityEngine;
 using UnityEngine.Purchasing;
 using Xunit;
