@@ -53,7 +53,7 @@ static class Program
 
         bool echo = Console.IsInputRedirected;
         string line;
-        while (!UnityHost.QuitRequested && (line = Console.ReadLine()) != null) {
+        while ((line = Console.ReadLine()) != null) {
             line = line.Trim();
             if (line.Length == 0 || line.StartsWith("#")) continue;
             if (echo) Console.WriteLine("> " + line);
@@ -67,7 +67,6 @@ static class Program
             }
             UnityHost.Run(CommandTime);
         }
-        if (UnityHost.QuitRequested) Console.WriteLine("application quit");
         return 0;
     }
 

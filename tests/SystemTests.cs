@@ -59,18 +59,13 @@ namespace SystemTests
             Game.Key(KeyCode.Escape);
             Game.Run(1);
             Assert.Null(Game.Find("AboutDialog(Clone)"));
-            Assert.False(UnityHost.QuitRequested);
 
-            // The level menu's back key answers once the main menu's handler is gone, and back in the
-            // main menu Escape quits.
+            // A scene over the main menu: the level menu's back key loads the main menu.
             Game.Click("MainMenuItem(Clone)");
             Game.Run(1);
             Game.Key(KeyCode.Escape);
             Game.Run(1);
             Assert.NotNull(Game.Find("ProfilerLogo"));
-            Assert.False(UnityHost.QuitRequested);
-            Game.Key(KeyCode.Escape);
-            Assert.True(UnityHost.QuitRequested);
         }
     }
 

@@ -96,9 +96,6 @@ public static class GameScenes
         startFullGame.AddComponent<MyPopupOpener>().popupPrefab = ScenePrefabs.buyDialog;
         startFullGame.AddComponent<StartFullGame>();
         ShowInterstitial(canvas);
-        BackKeyEvent quit = SceneUi.Node("BackKey", canvas, SceneUi.Center, Vector2.zero, Vector2.zero).AddComponent<BackKeyEvent>();
-        quit.backKeyEvent = new UnityEvent();
-        quit.backKeyEvent.AddListener(() => Application.Quit());
 
         // Five clicks on the left logo switch the profiler and debug mode, seven on the right one
         // the debug panel.

@@ -19,9 +19,6 @@ namespace UnityEngine
         /// <summary>Where the player's visible output goes (Application.OpenURL, AudioSource.Play).</summary>
         public static Action<string> Output { get; set; } = Console.WriteLine;
 
-        /// <summary>Set by Application.Quit.</summary>
-        public static bool QuitRequested { get; set; }
-
         /// <summary>Raised by Reset, for the engine stand-in's other static state.</summary>
         public static event Action OnReset;
 
@@ -47,7 +44,6 @@ namespace UnityEngine
             Screen.h = 720;
             Cursor.visible = true;
             EventSystems.EventSystem.current = null;
-            QuitRequested = false;
             if (OnReset != null) OnReset();
         }
 

@@ -36,8 +36,6 @@ namespace UnityEngine
 		}
 
 		public static void OpenURL(string url) { UnityHost.Output("open " + url); }
-
-		public static void Quit() { UnityHost.QuitRequested = true; }
 	}
 
 	public static class SystemInfo
