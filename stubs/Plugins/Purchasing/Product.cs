@@ -16,15 +16,15 @@ namespace UnityEngine.Purchasing
 	}
 
 	/// <summary>
-	/// No price, title or description unless a test sets a price (UnityPurchasing.SetPriceForTest).
+	/// No price, title or description.
 	/// </summary>
 	public class ProductMetadata
 	{
-		public string localizedPriceString { get; internal set; }
+		public string localizedPriceString { get; private set; }
 		public string localizedTitle { get; internal set; }
 		public string localizedDescription { get; internal set; }
-		public string isoCurrencyCode { get; internal set; }
-		public decimal localizedPrice { get; internal set; }
+		public string isoCurrencyCode { get; private set; }
+		public decimal localizedPrice { get; }
 
 		internal ProductMetadata ()
 		{

@@ -60,17 +60,6 @@ namespace UnityEngine.Purchasing
 		}
 
 		/// <summary>
-		/// Stand-in only, for tests: gives the product a price, e.g. (productId, 2.99m, "$2.99", "USD").
-		/// </summary>
-		public static void SetPriceForTest (string productId, decimal price, string priceString, string isoCurrencyCode)
-		{
-			ProductMetadata metadata = store.products.WithID (productId).metadata;
-			metadata.localizedPrice = price;
-			metadata.localizedPriceString = priceString;
-			metadata.isoCurrencyCode = isoCurrencyCode;
-		}
-
-		/// <summary>
 		/// Every purchase is declined; Apple's restore finds nothing.
 		/// </summary>
 		class Store : IStoreController, IExtensionProvider, IAppleExtensions

@@ -92,14 +92,8 @@ namespace UnityEngine
                 Array copy = (Array)array.Clone();
                 map[v] = copy;
                 if (type.GetElementType().IsPrimitive) return copy;
-                var index = new int[array.Rank];
-                for (int n = 0; n < array.Length; n++) {
-                    for (int k = array.Rank - 1, rest = n; k >= 0; k--) {
-                        index[k] = rest % array.GetLength(k);
-                        rest /= array.GetLength(k);
-                    }
-                    copy.SetValue(Remap(array.GetValue(index), map), index);
-                }
+                for (int n = 0; n < array.Length; n++)
+                    copy.SetValue(Remap(array.GetValue(n), map), n);
                 return copy;
             }
             if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>)) {
@@ -107,12 +101,6 @@ namespace UnityEngine
                 map[v] = list;
                 foreach (object item in (IList)v) list.Add(Remap(item, map));
                 return list;
-            }
-            if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(Dictionary<,>)) {
-                var dict = (IDictionary)Activator.CreateInstance(type);
-                map[v] = dict;
-                foreach (DictionaryEntry e in (IDictionary)v) dict[Remap(e.Key, map)] = Remap(e.Value, map);
-                return dict;
             }
             if (Attribute.IsDefined(type, typeof(SerializableAttribute)) && !(type.Namespace ?? "").StartsWith("System") || IsUnityEvent(type)) return CopyObject(v, map);
             return v;

@@ -1,7 +1,6 @@
 // Stand-in for Unity's player loop: the object registry, lifecycle calls, the frame (Start, FixedUpdate, Update,
 // Invoke, coroutines, LateUpdate, OnGUI, end of frame, Destroy queue, scene load). Driven by UnityHost.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
@@ -79,8 +78,7 @@ namespace UnityEngine
         {
             MethodInfo m = FindMethod(mb.GetType(), message);
             if (m == null) return;
-            var routine = Call(mb, m, null) as IEnumerator;
-            if (routine != null && message == "Start") mb.StartCoroutine(routine);
+            Call(mb, m, null);
         }
 
         internal static void LogException(Exception e) { Debug.LogError(e.ToString()); }

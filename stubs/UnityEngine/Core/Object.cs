@@ -17,7 +17,6 @@ namespace UnityEngine
             set { var c = this as Component; if (c != null && c.gameObject != null) c.gameObject.name = value; else objectName = value ?? ""; }
         }
 
-        public int GetInstanceID() { return instanceId; }
         internal void NewInstanceId() { instanceId = nextInstanceId++; }
 
         public override string ToString() { return name + " (" + GetType().FullName + ")"; }

@@ -56,18 +56,16 @@ namespace UnityEngine
             return handler;
         }
 
-        static void EnterExit(GameObject hit, PointerEventData ev, bool enter)
+        static void Exit(GameObject hit, PointerEventData ev)
         {
             for (Transform t = hit.transform; t != null; t = t.parent)
-                if (enter) Execute<IPointerEnterHandler>(t.gameObject, h => h.OnPointerEnter(ev));
-                else Execute<IPointerExitHandler>(t.gameObject, h => h.OnPointerExit(ev));
+                Execute<IPointerExitHandler>(t.gameObject, h => h.OnPointerExit(ev));
         }
 
         static PointerEventData Press(GameObject hit, Vector2 pos)
         {
             var ev = new PointerEventData(EventSystem.current) { position = pos, pressPosition = pos, button = PointerEventData.InputButton.Left, eligibleForClick = true };
             Input.mousePosition = pos;
-            EnterExit(hit, ev, true);
             GameObject pressed = ExecuteHierarchy<IPointerDownHandler>(hit, h => h.OnPointerDown(ev));
             ev.pointerPress = pressed ?? GetEventHandler<IPointerClickHandler>(hit);
             ev.pointerDrag = GetEventHandler<IDragHandler>(hit);
@@ -83,7 +81,7 @@ namespace UnityEngine
             if (ev.pointerDrag != null && ev.dragging)
                 Execute<IEndDragHandler>(ev.pointerDrag, h => h.OnEndDrag(ev));
             ev.pointerPress = null;
-            EnterExit(hit, ev, false);
+            Exit(hit, ev);
         }
 
         static bool HasAnyHandler(GameObject hit)
@@ -92,7 +90,7 @@ namespace UnityEngine
                 || GetEventHandler<IPointerClickHandler>(hit) != null || GetEventHandler<IDragHandler>(hit) != null;
         }
 
-        // Down (with enter) in one frame; up, click and exit in the next.
+        // Down in one frame; up, click and exit in the next.
         internal static bool Click(GameObject go)
         {
             GameObject hit = RaycastHit(go);

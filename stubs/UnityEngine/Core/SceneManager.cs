@@ -6,20 +6,10 @@ using System.Linq;
 
 namespace UnityEngine.SceneManagement
 {
-    public struct Scene
-    {
-        public string name { get; internal set; }
-        public int buildIndex { get; internal set; }
-        public bool IsValid() { return buildIndex >= 0; }
-    }
-
     public static class SceneManager
     {
         internal static readonly List<KeyValuePair<string, Action>> scenes = new List<KeyValuePair<string, Action>>();
-        static Scene active = new Scene { name = "", buildIndex = -1 };
         static int pending = -1;
-
-        public static Scene GetActiveScene() { return active; }
 
         public static void LoadScene(string sceneName)
         {
@@ -41,14 +31,12 @@ namespace UnityEngine.SceneManagement
             int index = pending;
             pending = -1;
             foreach (GameObject root in Engine.Roots().Where(r => !r.dontDestroyOnLoad)) Engine.DestroyNow(root);
-            active = new Scene { name = scenes[index].Key, buildIndex = index };
             scenes[index].Value();
             return true;
         }
 
         internal static void Reset()
         {
-            active = new Scene { name = "", buildIndex = -1 };
             pending = -1;
         }
     }

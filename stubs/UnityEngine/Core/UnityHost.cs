@@ -2,7 +2,6 @@
 // stand-in with, doing the Unity player's part: frames, simulated time, screen size, key and pointer input.
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 
 namespace UnityEngine
@@ -10,17 +9,13 @@ namespace UnityEngine
     public static class UnityHost
     {
         /// <summary>Folder that Resources.Load reads (Unity's Assets/Resources).</summary>
-        public static string ResourcesPath { get; set; } = Path.Combine("src", "Resources");
+        public static string ResourcesPath { get; set; }
 
         /// <summary>File that PlayerPrefs keeps its values in.</summary>
-        public static string PlayerPrefsPath { get; set; } =
-            Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "unity-standin", "PlayerPrefs.txt");
+        public static string PlayerPrefsPath { get; set; }
 
         /// <summary>Where the player's visible output goes (Application.OpenURL, AudioSource.Play).</summary>
         public static Action<string> Output { get; set; } = Console.WriteLine;
-
-        /// <summary>Raised by Reset, for the engine stand-in's other static state.</summary>
-        public static event Action OnReset;
 
         /// <summary>Adds a scene to the build list (build index = order of registration; a known name keeps its index).</summary>
         public static void RegisterScene(string name, Action build)
@@ -44,7 +39,9 @@ namespace UnityEngine
             Screen.h = 720;
             Cursor.visible = true;
             EventSystems.EventSystem.current = null;
-            if (OnReset != null) OnReset();
+            PlayerPrefs.Forget();
+            RemoteSettings.Forget();
+            Resources.Forget();
         }
 
         /// <summary>Runs one frame of 1/60 s of game time.</summary>

@@ -30,7 +30,6 @@ namespace UnityEngine.Events
 		List<UnityAction<T0>> m_Calls = new List<UnityAction<T0>>();
 
 		public void AddListener(UnityAction<T0> call) { m_Calls.Add(call); }
-		public void RemoveListener(UnityAction<T0> call) { m_Calls.RemoveAll(c => c == call); }
 
 		public void Invoke(T0 arg0)
 		{

@@ -1,5 +1,5 @@
 // Stand-in for Unity's PlayerPrefs: kept in the file UnityHost.PlayerPrefsPath, one "type<TAB>key<TAB>value"
-// line a key (type i, f or s; tab, newline and backslash escaped), read on first use or when the path changes,
+// line a key (type i or s; tab, newline and backslash escaped), read on first use or when the path changes,
 // written at every change and on Save.
 using System;
 using System.Collections.Generic;
@@ -15,14 +15,10 @@ namespace UnityEngine
 		static string loadedPath;
 
 		public static int GetInt(string key, int defaultValue = 0) { return Get(key, defaultValue); }
-		public static float GetFloat(string key, float defaultValue = 0) { return Get(key, defaultValue); }
 		public static string GetString(string key, string defaultValue = "") { return Get(key, defaultValue); }
 		public static void SetInt(string key, int value) { Set(key, value); }
-		public static void SetFloat(string key, float value) { Set(key, value); }
 		public static void SetString(string key, string value) { Set(key, value); }
 		public static bool HasKey(string key) { return Values.ContainsKey(key); }
-		public static void DeleteKey(string key) { Values.Remove(key); Save(); }
-		public static void DeleteAll() { Values.Clear(); Save(); }
 
 		public static void Save()
 		{
@@ -31,8 +27,8 @@ namespace UnityEngine
 				return;
 			var sb = new StringBuilder();
 			foreach (var pair in values) {
-				string type = pair.Value is int ? "i" : pair.Value is float ? "f" : "s";
-				string value = pair.Value is float f ? f.ToString("R", CultureInfo.InvariantCulture) : pair.Value.ToString();
+				string type = pair.Value is int ? "i" : "s";
+				string value = pair.Value.ToString();
 				sb.Append(type).Append('\t').Append(Escape(pair.Key)).Append('\t').Append(Escape(value)).Append('\n');
 			}
 			string dir = Path.GetDirectoryName(Path.GetFullPath(path));
@@ -79,8 +75,6 @@ namespace UnityEngine
 				string key = Unescape(parts[1]), value = Unescape(parts[2]);
 				if (parts[0] == "i")
 					read[key] = int.Parse(value, CultureInfo.InvariantCulture);
-				else if (parts[0] == "f")
-					read[key] = float.Parse(value, CultureInfo.InvariantCulture);
 				else
 					read[key] = value;
 			}

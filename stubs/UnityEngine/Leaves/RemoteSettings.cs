@@ -15,9 +15,7 @@ namespace UnityEngine
 		static readonly Dictionary<string, object> values = new Dictionary<string, object>();
 
 		public static bool HasKey(string key) { return values.ContainsKey(key); }
-		public static int GetInt(string key) { return GetInt(key, 0); }
 		public static int GetInt(string key, int defaultValue) { return Get(key, defaultValue, v => Convert.ToInt32(v, CultureInfo.InvariantCulture)); }
-		public static bool GetBool(string key) { return GetBool(key, false); }
 		public static bool GetBool(string key, bool defaultValue) { return Get(key, defaultValue, v => Convert.ToBoolean(v, CultureInfo.InvariantCulture)); }
 
 		// Stand-in only: puts a value in the store, as a download from the server would.

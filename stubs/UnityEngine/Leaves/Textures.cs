@@ -85,11 +85,10 @@ namespace UnityEngine
 	public class Sprite : Object
 	{
 		public Texture2D texture { get; private set; }
-		public Rect rect { get; private set; }
 
 		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit = 100)
 		{
-			return new Sprite { texture = texture, rect = rect };
+			return new Sprite { texture = texture };
 		}
 	}
 
@@ -109,24 +108,15 @@ namespace UnityEngine
 
 	public class Material : Object
 	{
-		// The values set, kept (nothing reads them: there is no renderer).
-		Dictionary<string, object> values = new Dictionary<string, object>();
-
 		public Material(Shader shader) { this.shader = shader; }
-		public Material(Material source)
-		{
-			shader = source.shader;
-			name = source.name;
-			mainTexture = source.mainTexture;
-			values = new Dictionary<string, object>(source.values);
-		}
 
 		public Shader shader { get; set; }
 		public Texture mainTexture { get; set; }
 
-		public void SetVector(string name, Vector4 value) { values[name] = value; }
-		public void SetFloat(string name, float value) { values[name] = value; }
-		public void SetInt(string name, int value) { values[name] = value; }
+		// The values set are not kept (nothing reads them: there is no renderer).
+		public void SetVector(string name, Vector4 value) { }
+		public void SetFloat(string name, float value) { }
+		public void SetInt(string name, int value) { }
 	}
 
 	public static class Graphics

@@ -57,14 +57,14 @@ namespace UnityEngine.UI
 			base.OnDisable();
 		}
 
-		// As Unity: in an active group that allows no switching off, the last toggle on stays on (and fires true).
+		// As Unity: in an active group (none here allows switching off), the last toggle on stays on (and fires true).
 		void Set(bool value)
 		{
 			if (m_IsOn == value)
 				return;
 			m_IsOn = value;
 			if (m_Group && m_Group.isActiveAndEnabled && isActiveAndEnabled) {
-				if (m_IsOn || (!m_Group.AnyTogglesOn() && !m_Group.allowSwitchOff)) {
+				if (m_IsOn || !m_Group.AnyTogglesOn()) {
 					m_IsOn = true;
 					m_Group.NotifyToggleOn(this);
 				}
@@ -75,10 +75,7 @@ namespace UnityEngine.UI
 
 	public class ToggleGroup : UIBehaviour
 	{
-		[SerializeField] bool m_AllowSwitchOff;
 		[NonSerialized] List<Toggle> m_Toggles = new List<Toggle>();
-
-		public bool allowSwitchOff { get { return m_AllowSwitchOff; } set { m_AllowSwitchOff = value; } }
 
 		public void NotifyToggleOn(Toggle toggle)
 		{
