@@ -3,15 +3,12 @@ using UnityEngine;
 
 /// <summary>
 /// A dock column: JigsawDockManager instantiates it from a prefab under its dock root. The column
-/// takes its share of the root (side by side for Vertical, one above another for Horizontal) and
-/// stacks its docks one after another along its orientation, from the top or from the left.
+/// takes its share of the root's width, side by side with the others, and stacks its docks one
+/// under another from the top.
 /// </summary>
 public class PuzzlePartDockControl : MonoBehaviour
 {
     public enum Orientation { Horizontal, Vertical };
-
-    [Tooltip("Ориентация дока: доки идут сверху вниз (Vertical) или слева направо (Horizontal)")]
-    public Orientation orientation = Orientation.Vertical;
 
     [Tooltip("Масштаб частей пазла в доке (задает JigsawDockManager)")]
     public float dockScale = 1;
@@ -88,7 +85,7 @@ public class PuzzlePartDockControl : MonoBehaviour
     }
 
     /// <summary>
-    /// Example: a Vertical column, second of three under a root 900 wide, spans x 300 to 600; with
+    /// Example: the second of three columns under a root 900 wide, spans x 300 to 600; with
     /// dockScale 0.5 and parts 200 high its docks are 100 high, centred at y -50, -150, ... from its
     /// top.
     /// </summary>
@@ -96,46 +93,27 @@ public class PuzzlePartDockControl : MonoBehaviour
     {
         int count = rt.parent.childCount;
         int index = rt.GetSiblingIndex();
-        if (orientation == Orientation.Vertical)
-        {
-            rt.anchorMin = new Vector2((float)index / count, 0);
-            rt.anchorMax = new Vector2((float)(index + 1) / count, 1);
-        }
-        else
-        {
-            rt.anchorMin = new Vector2(0, 1 - (float)(index + 1) / count);
-            rt.anchorMax = new Vector2(1, 1 - (float)index / count);
-        }
+        rt.anchorMin = new Vector2((float)index / count, 0);
+        rt.anchorMax = new Vector2((float)(index + 1) / count, 1);
         rt.sizeDelta = Vector2.zero;
         rt.anchoredPosition = Vector2.zero;
 
-        // Docks that don't fit the column's length are drawn closer together, overlapping.
-        bool vertical = orientation == Orientation.Vertical;
+        // Docks that don't fit the column's height are drawn closer together, overlapping.
         float total = 0;
         foreach (PuzzlePartDock dock in docks)
         {
-            Vector2 size = dock.puzzlePart.rt.sizeDelta * dockScale;
-            total += vertical ? size.y : size.x;
+            total += dock.puzzlePart.rt.sizeDelta.y * dockScale;
         }
-        float squeeze = total > 0 ? Mathf.Min(1, (vertical ? rt.rect.height : rt.rect.width) / total) : 1;
+        float squeeze = total > 0 ? Mathf.Min(1, rt.rect.height / total) : 1;
 
         float offset = 0;
         foreach (PuzzlePartDock dock in docks)
         {
             Vector2 size = dock.puzzlePart.rt.sizeDelta * dockScale;
             dock.rt.sizeDelta = size;
-            if (vertical)
-            {
-                dock.rt.anchorMin = dock.rt.anchorMax = new Vector2(0.5f, 1);
-                dock.rt.anchoredPosition = new Vector2(0, -(offset + size.y / 2) * squeeze);
-                offset += size.y;
-            }
-            else
-            {
-                dock.rt.anchorMin = dock.rt.anchorMax = new Vector2(0, 0.5f);
-                dock.rt.anchoredPosition = new Vector2((offset + size.x / 2) * squeeze, 0);
-                offset += size.x;
-            }
+            dock.rt.anchorMin = dock.rt.anchorMax = new Vector2(0.5f, 1);
+            dock.rt.anchoredPosition = new Vector2(0, -(offset + size.y / 2) * squeeze);
+            offset += size.y;
         }
     }
 }

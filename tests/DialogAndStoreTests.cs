@@ -3,7 +3,6 @@
 using System;
 using System.Globalization;
 using System.Linq;
-using AppodealAds.Unity.Api;
 using UnityEngine;
 using UnityEngine.Purchasing;
 using Xunit;
@@ -139,95 +138,81 @@ namespace DialogAndStore
     public class RewardVideoTests
     {
         [Fact]
-        public void NoVideoShowsMessage_WatchedVideoUnlocksCategoryForAWhile()
+        public void NoVideoBeforeTheAdsStart_WatchedVideoUnlocksCategoryForAWhile()
         {
             T2.Start();
-            Game.Run(15);   // Appodeal starts 15 s after launch
             T2.ClickSea();
             Game.Get("RewardDialog(Clone)");
             Assert.Equal("No video now", T2.Text("WatchVideoButton"));
             Game.Click("WatchVideoButton");
             Assert.Equal(MyLang.Get("RewardedVideoNotAvailableMessage"), T2.Text("MessageText"));
             Game.Click("MessageCloseButton");
-            Game.Run(1);
 
-            Appodeal.LoadForTest(Appodeal.REWARDED_VIDEO);
-            Game.Run(0.1f);
+            Game.Run(15);   // Appodeal starts 15 s after launch
             Assert.Equal("Watch a video", T2.Text("WatchVideoButton"));
             Game.Click("WatchVideoButton");
-            Assert.False(PuzzleLevels.currentCategory.IsCategoryUnlocked());   // the gate comes first
+            Assert.DoesNotContain("ad rewarded video", Game.Output);   // the gate comes first
             T2.PassGate();
+            Assert.Contains("ad rewarded video", Game.Output);
             Assert.Equal("Sea", T2.Text("CategoryLabel"));
             Assert.Equal(PuzzleLevels.GetPuzzleList("sea").Count, Game.All().Count(go => go.name == "MenuItemBevel(Clone)"));
             float unlock = Game.Get<AdMan>().RewardVideoUnlockMinutes * 60;
             Assert.InRange(PuzzleLevels.FindCategoryByName("sea").GetTimeToLock(), unlock - 5, unlock);
+            Game.Click("BackButton");
+            Assert.False(T2.SeaLocked());
         }
     }
 
     public class InterstitialTests
     {
-        static void Complete(int puzzles)
+        /// <summary>With the profiler on, for its DebugPlayButton, the first pets puzzle.</summary>
+        static void EnterPuzzle()
         {
-            for (int i = 0; i < puzzles; i++) AdMan.Notify(AdMan.AdNotification.PuzzleCompleted);
+            SystemTests.Play.ProfilerOn();
+            SystemTests.Play.EnterPuzzle();
         }
 
-        /// <summary>The loaded interstitial is shown when the next puzzle begins, not before.</summary>
-        static bool ShownBeforeNextPuzzle()
+        /// <summary>Finishes puzzles one after another and presses Next after each; true if an interstitial shows as the
+        /// last next one starts.</summary>
+        static bool AdAfter(int puzzles)
         {
-            Assert.True(MyAppodeal.IsLoadedInterstitial());
-            AdMan.Notify(AdMan.AdNotification.BeforePlayPuzzle);
-            return !MyAppodeal.IsLoadedInterstitial();
-        }
-
-        /// <summary>The time between interstitials, shortened through the remote settings as the game reads them.</summary>
-        static AdMan Seconds(int seconds)
-        {
-            RemoteSettings.SetForTest("SecondsBetweenInterstitials", seconds);
-            RemoteSettings.RaiseUpdated();
-            return Game.Get<AdMan>();
+            for (int i = 0; i < puzzles; i++) {
+                for (int j = 0; j < 20 && SystemTests.Play.Parts().Any(p => p.state != JigsawPuzzlePart.State.Docked); j++) Game.Run(0.5f);
+                Game.Click("DebugPlayButton");
+                for (int j = 0; j < 60 && Game.Find("NextButton") == null; j++) Game.Run(0.5f);
+                Game.Output.Clear();
+                Game.Click("NextButton");
+            }
+            Game.Run(1);
+            return Game.Output.Contains("ad interstitial");
         }
 
         [Fact]
-        public void ShownAfterEnoughPuzzlesOnceTheTimeHasPassed()
+        public void ShownAtTheNextPuzzleAfterEnoughPuzzlesAndTime()
         {
             T2.Start(T2.RunDay(3));
-            AdMan adMan = Seconds(5);
-            Assert.Equal(3, adMan.FirstInterstitialRunday);
-            Appodeal.LoadForTest(Appodeal.INTERSTITIAL);
-            Complete(adMan.PuzzlesBetweenInterstitials);
-            Assert.False(ShownBeforeNextPuzzle());   // too soon
-
-            Game.Run(adMan.SecondsBetweenInterstitials + 1);
-            Complete(1);   // the puzzles count over the wait
-            Assert.True(ShownBeforeNextPuzzle());
-
-            Appodeal.LoadForTest(Appodeal.INTERSTITIAL);
-            Game.Run(adMan.SecondsBetweenInterstitials + 1);
-            Complete(adMan.PuzzlesBetweenInterstitials - 1);   // counted anew after the show
-            Assert.False(ShownBeforeNextPuzzle());
-            Complete(1);
-            Assert.True(ShownBeforeNextPuzzle());
+            EnterPuzzle();
+            Assert.False(AdAfter(3));   // too soon
+            T2.Restart(T2.RunDay(3));
+            Game.Run(Game.Get<AdMan>().SecondsBetweenInterstitials);
+            EnterPuzzle();
+            Assert.False(AdAfter(2));
+            Assert.True(AdAfter(1));
         }
 
         [Fact]
         public void NeverBeforeFirstRundayNorOnceACategoryIsPurchased()
         {
             T2.Start(T2.RunDay(2));
-            Seconds(0);
-            Appodeal.LoadForTest(Appodeal.INTERSTITIAL);
-            Complete(3);
-            Assert.False(ShownBeforeNextPuzzle());
+            Game.Run(Game.Get<AdMan>().SecondsBetweenInterstitials);
+            EnterPuzzle();
+            Assert.False(AdAfter(3));
 
             T2.Restart(T2.RunDay(3));
-            Seconds(0);
-            Appodeal.LoadForTest(Appodeal.INTERSTITIAL);
-            Complete(3);
-            Assert.True(ShownBeforeNextPuzzle());
             UnityPurchasing.GiveReceiptForTest("animaljigsaw.sea");
-            Appodeal.LoadForTest(Appodeal.INTERSTITIAL);
-            Game.Run(0.1f);
-            Complete(3);
-            Assert.False(ShownBeforeNextPuzzle());
+            Game.Run(Game.Get<AdMan>().SecondsBetweenInterstitials);
+            EnterPuzzle();
+            Assert.False(AdAfter(3));
         }
     }
 

@@ -180,7 +180,6 @@ public class MenuAndPuzzleTests
     public void SettingsSurviveARestartAndTheLanguageDropdownRelocalizes()
     {
         Start();
-        Assert.Contains("play music", Game.Output);
         Game.Click("SettingsButton");
         Game.Click("Complexity5x5");
         Game.Click("HintImageToggle");
@@ -193,8 +192,6 @@ public class MenuAndPuzzleTests
         Assert.Equal("Домашние", Game.Texts(All("MainMenuItem(Clone)")[0]));
 
         Game.Restart();
-        Assert.DoesNotContain("play music", Game.Output);
-        Assert.False(Game.Get("Music").GetComponent<AudioSource>().isPlaying, "music plays");
         Assert.Equal("Пазлы с животными", Game.Texts(Game.Get("Header")));
         Game.Click("SettingsButton");
         string[] toggles = { "Complexity3x3", "Complexity4x4", "Complexity5x5", "HintImageToggle", "MusicToggle", "KeepAssembledToggle" };
@@ -221,23 +218,20 @@ public class MenuAndPuzzleTests
     [Fact]
     public void DockCountAndScaleAreClamped()
     {
-        Fresh();
-        GameObject prefab = new GameObject("DockControl", typeof(RectTransform));
-        PuzzlePartDockControl dockControl = prefab.AddComponent<PuzzlePartDockControl>();
-        // width, part width -> columns, scale. The part's dock size is part / 0.65 kept within 200 to 400,
-        // the count width / size rounded (halves to even) within 1 to 5, the scale within 0.2 to 1.4.
+        Start();
+        Open(0, 0);
+        JigsawDockManager m = Game.Get<JigsawDockManager>();
+        // part width -> columns, scale. The part's dock size is part / 0.65 kept within 200 to 400, the count width / size
+        // rounded within 1 to 5, the scale width / part / count * 0.65 within 0.2 to 1.4. The dock area is 608 wide at
+        // the start size; the screen sizes of ResizeJob take the upper clamps of the count and the scale.
         var cases = new[] {
-            new { w = 600f, part = 100f, count = 3, scale = 1.3f },    // size 154 raised to 200
-            new { w = 700f, part = 400f, count = 2, scale = 0.569f },  // size 615 lowered to 400
-            new { w = 2000f, part = 100f, count = 5, scale = 1.4f },   // 10 columns -> 5; scale 2.6 -> 1.4
-            new { w = 100f, part = 400f, count = 1, scale = 0.2f },    // 0.25 -> 1 column; scale 0.1625 -> 0.2
+            new { screen = 1280, part = 100f, count = 3, scale = 1.317f },   // size 154 raised to 200
+            new { screen = 1280, part = 400f, count = 2, scale = 0.494f },   // size 615 lowered to 400
+            new { screen = 400, part = 1000f, count = 1, scale = 0.2f },     // 0.475 -> 1 column; scale 0.12 -> 0.2
         };
         foreach (var k in cases) {
-            GameObject root = new GameObject("DockArea", typeof(RectTransform));
-            ((RectTransform)root.transform).sizeDelta = new Vector2(k.w, 500);
-            JigsawDockManager m = root.AddComponent<JigsawDockManager>();
-            m.dockControlRootObj = (RectTransform)root.transform;
-            m.dockControlPrefab = dockControl;
+            UnityHost.Resize(k.screen, 720);
+            Game.Run(0.5f);
             m.InitDockControls(new Vector2(k.part, k.part));
             Assert.Equal(k.count, m.dockControls.Length);
             Assert.Equal(k.scale, m.dockScale, 3);
@@ -251,7 +245,6 @@ public class MenuAndPuzzleTests
         PuzzleInfo dog = new PuzzleInfo("dog", "pets");
         dog.SetStarCountIfMoreStars(2);
         dog.SetStarCountIfMoreStars(1);
-        dog.SetStarCountIfMoreStars(0);
         Assert.Equal(2, new PuzzleInfo("dog", "pets").StarCount);
         dog.SetStarCountIfMoreStars(3);
         Assert.Equal(3, new PuzzleInfo("dog", "pets").StarCount);

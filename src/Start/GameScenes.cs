@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.Events;
 using UnityEngine.UI;
 
 /// <summary>
@@ -17,8 +16,6 @@ public static class GameScenes
         // The managers keep themselves across scenes; AdMan wakes first.
         GameObject adManObj = SceneUi.Root("AdMan");
         AdMan adMan = adManObj.AddComponent<AdMan>();
-        adMan.FirstInterstitialRunday = 3;
-        adMan.RewardVideoUnlockMinutes = 1140;
         adMan.PuzzlesBetweenInterstitials = 3;
         adMan.SecondsBetweenInterstitials = 120;
 
@@ -149,8 +146,6 @@ public static class GameScenes
         AudioClip toggleSound = SceneUi.Clip("UISounds/toggle");
         SceneUi.ToggleBox("PuzzleHintToggle", canvas, SceneUi.TopLeft, new Vector2(130, -40), "HintImage", null).gameObject.AddComponent<SetPuzzleBackgroundOnOff>().toggleSound = toggleSound;
         SceneUi.ToggleBox("PuzzleMusicToggle", canvas, SceneUi.TopLeft, new Vector2(410, -40), "Music", null).gameObject.AddComponent<SetMusicOnOff>().toggleSound = toggleSound;
-        MyTweenButton debugPlayButton = SceneUi.Button("DebugPlayButton", canvas, SceneUi.BottomLeft, new Vector2(30, 30), new Vector2(40, 40), "UI/button", null);
-        debugPlayButton.onClick.AddListener(debugPlayButton.gameObject.AddComponent<DebugPlay>().DebugPlayNow);
 
         Activate(canvasObj);
     }
@@ -172,7 +167,7 @@ public static class GameScenes
         go.tag = "Main Canvas";
         go.AddComponent<Canvas>();
         go.AddComponent<MainCanvas>();
-        go.AddComponent<OnRectTransformResizeEvent>().onRectTransformResize = new UnityEvent();
+        go.AddComponent<OnRectTransformResizeEvent>();
         SceneUi.AddImage(SceneUi.Fill("Background", go.transform), "UI/background", false);
         return go;
     }
@@ -192,7 +187,6 @@ public static class GameScenes
         loadScenes.sceneName = sceneName;
         back.onClick.AddListener(loadScenes.LoadScene);
         BackKeyEvent backKey = back.gameObject.AddComponent<BackKeyEvent>();
-        backKey.backKeyEvent = new UnityEvent();
         backKey.backKeyEvent.AddListener(loadScenes.LoadScene);
     }
 
@@ -294,7 +288,6 @@ public static class GameScenes
         balloons.sound = SceneUi.Clip("UISounds/balloons");
         balloons.generationTime = 8;
         balloons.balloonSpeed = new Vector2(120, 240);
-        balloons.onFinishBalloons = new UnityEvent();
         balloonsObj.SetActive(false);
 
         RectTransform movingRoot = (RectTransform)SceneUi.Fill("MovingRoot", parent).transform;

@@ -72,7 +72,6 @@ internal static class ScenePrefabs
         tweenOnEnable.EasyTweenStart = tween;
         tweenOnEnable.zeroScaleOnEnable = true;
         backKey = go.AddComponent<BackKeyEvent>();
-        backKey.backKeyEvent = new UnityEvent();
         if (titleKey != null) {
             SceneUi.Label("Title", go.transform, titleKey, SceneUi.Top, new Vector2(0, -45), new Vector2(size.x - 160, 60), 36);
         }
@@ -92,7 +91,6 @@ internal static class ScenePrefabs
         MyPopup popup = Popup("ParentalGate", new Vector2(640, 560), "ParentalGateTitle", out backKey);
         Transform t = popup.transform;
         ParentalGate gate = popup.gameObject.AddComponent<ParentalGate>();
-        gate.digitCount = 2;
         gate.digitsToEnter = SceneUi.AddText(SceneUi.Node("DigitsToEnter", t, SceneUi.Top, new Vector2(0, -110), new Vector2(560, 50)), 34);
         gate.digitsEntered = SceneUi.AddText(SceneUi.Node("DigitsEntered", t, SceneUi.Top, new Vector2(0, -165), new Vector2(300, 50)), 40);
         gate.errorSound = SceneUi.Clip("UISounds/error");
@@ -435,6 +433,9 @@ internal static class ScenePrefabs
         GameObject fps = SceneUi.Node("FPS", go.transform, SceneUi.TopRight, new Vector2(-70, -20), new Vector2(120, 36));
         SceneUi.AddText(fps, 24);
         fps.AddComponent<MyFPS>();
+        // In PuzzlePlay it finishes the puzzle.
+        MyTweenButton debugPlayButton = SceneUi.Button("DebugPlayButton", go.transform, SceneUi.BottomLeft, new Vector2(30, 30), new Vector2(40, 40), "UI/button", null);
+        debugPlayButton.onClick.AddListener(debugPlayButton.gameObject.AddComponent<DebugPlay>().DebugPlayNow);
         return canvas;
     }
 }

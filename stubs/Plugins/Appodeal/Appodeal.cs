@@ -1,4 +1,5 @@
-// Stand-in for the Appodeal SDK (AppodealAds.Unity.Api.Appodeal): no ad network; an ad is loaded only by a test's own LoadForTest call.
+// Stand-in for the Appodeal SDK (AppodealAds.Unity.Api.Appodeal): no ad network. initialize caches one ad of each type asked
+// for, as with precache on, and a shown ad is at once replaced; show prints "ad <type>" on the player's output.
 using System.Collections.Generic;
 using UnityEngine;
 using AppodealAds.Unity.Common;
@@ -53,16 +54,20 @@ namespace AppodealAds.Unity.Api
 		public static void initialize (string appKey, int adTypes, bool hasConsent)
 		{
 			Debug.Log ("Appodeal stand-in: initialize " + appKey);
+			Cache (adTypes & INTERSTITIAL);
+			Cache (adTypes & REWARDED_VIDEO);
 		}
 
 		public static void setInterstitialCallbacks (IInterstitialAdListener listener)
 		{
 			interstitialListener = listener;
+			TellLoaded (INTERSTITIAL);
 		}
 
 		public static void setRewardedVideoCallbacks (IRewardedVideoAdListener listener)
 		{
 			rewardedVideoListener = listener;
+			TellLoaded (REWARDED_VIDEO);
 		}
 
 		public static bool isLoaded (int adType)
@@ -76,7 +81,8 @@ namespace AppodealAds.Unity.Api
 		}
 
 		/// <summary>
-		/// A loaded ad is shown at once and used up: shown, then for a rewarded video finished, then closed.
+		/// A loaded ad is shown at once and used up: shown, then for a rewarded video finished, then closed;
+		/// then the next one of its type is cached.
 		/// </summary>
 		public static bool show (int adType)
 		{
@@ -87,6 +93,7 @@ namespace AppodealAds.Unity.Api
 			loadedTypes &= ~adType;
 			if (adType == REWARDED_VIDEO)
 			{
+				UnityHost.Output ("ad rewarded video");
 				if (rewardedVideoListener != null)
 				{
 					rewardedVideoListener.onRewardedVideoShown ();
@@ -94,11 +101,16 @@ namespace AppodealAds.Unity.Api
 					rewardedVideoListener.onRewardedVideoClosed (true);
 				}
 			}
-			else if (interstitialListener != null)
+			else
 			{
-				interstitialListener.onInterstitialShown ();
-				interstitialListener.onInterstitialClosed ();
+				UnityHost.Output ("ad interstitial");
+				if (interstitialListener != null)
+				{
+					interstitialListener.onInterstitialShown ();
+					interstitialListener.onInterstitialClosed ();
+				}
 			}
+			Cache (adType);
 			return true;
 		}
 
@@ -118,21 +130,30 @@ namespace AppodealAds.Unity.Api
 		}
 
 		/// <summary>
-		/// Stand-in only, for tests: loads an ad of adType (INTERSTITIAL or REWARDED_VIDEO) and tells its listener.
+		/// Caches an ad of adType (INTERSTITIAL, REWARDED_VIDEO or 0 for none) and tells its listener, if one is set.
 		/// </summary>
-		public static void LoadForTest (int adType)
+		static void Cache (int adType)
 		{
 			loadedTypes |= adType;
+			TellLoaded (adType);
+		}
+
+		static void TellLoaded (int adType)
+		{
+			if (!isLoaded (adType))
+			{
+				return;
+			}
 			if (adType == REWARDED_VIDEO)
 			{
 				if (rewardedVideoListener != null)
 				{
-					rewardedVideoListener.onRewardedVideoLoaded (false);
+					rewardedVideoListener.onRewardedVideoLoaded (true);
 				}
 			}
-			else if (interstitialListener != null)
+			else if (adType == INTERSTITIAL && interstitialListener != null)
 			{
-				interstitialListener.onInterstitialLoaded (false);
+				interstitialListener.onInterstitialLoaded (true);
 			}
 		}
 	}
