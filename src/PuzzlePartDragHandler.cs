@@ -178,11 +178,6 @@ public class PuzzlePartDragHandler : MonoBehaviour, IPointerDownHandler, IBeginD
         return targetPos;
     }
 
-    Vector2 GetCanvasPos()
-    {
-        return puzzlePart.puzzleControl.canvas.transform.InverseTransformPoint(rt.TransformPoint(Vector3.zero));
-    }
-
     void SetCanvasPos(Vector2 canvasPos)
     {
         rt.position = puzzlePart.puzzleControl.canvas.transform.TransformPoint(canvasPos);
@@ -190,7 +185,7 @@ public class PuzzlePartDragHandler : MonoBehaviour, IPointerDownHandler, IBeginD
 
     IEnumerator doMove(float time, Vector2 targetPos, JigsawPuzzlePart.State endState)
     {
-        Vector2 startPos = GetCanvasPos();
+        Vector2 startPos = puzzlePart.GetCanvasPos();
 
         // Game time, so a time of 0.3 takes 18 frames at 60 frames a second; a time of 0 ends at
         // once.

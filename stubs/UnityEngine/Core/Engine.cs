@@ -63,14 +63,13 @@ namespace UnityEngine
             return null;
         }
 
-        internal static object Call(object target, MethodInfo m, object[] args)
+        internal static void Call(object target, MethodInfo m, object[] args)
         {
             try {
-                return m.Invoke(target, args);
+                m.Invoke(target, args);
             }
             catch (TargetInvocationException e) {
                 LogException(e.InnerException ?? e);
-                return null;
             }
         }
 
