@@ -66,12 +66,7 @@ public static class GameScenes
         SceneUi.AddImage(title, null, false);
         title.AddComponent<LocalizeImage>().spriteResName = "title";
 
-        GameObject categories = SceneUi.Stretch("CategoryViewport", canvas, new Vector2(0, 0.24f), new Vector2(1, 0.76f));
-        GameObject categoryContent = SceneUi.Node("CategoryContent", categories.transform, SceneUi.Left, Vector2.zero, new Vector2(1200, 260));
-        ((RectTransform)categoryContent.transform).pivot = new Vector2(0, 0.5f);
-        GridLayoutGroup categoryGrid = categoryContent.AddComponent<GridLayoutGroup>();
-        categoryGrid.cellSize = new Vector2(260, 260);
-        categoryGrid.spacing = new Vector2(40, 0);
+        GameObject categoryContent = GridContent("Category", canvas, new Vector2(0, 0.24f), new Vector2(1, 0.76f), 260, 260, new Vector2(40, 0));
         categoryContent.AddComponent<MainMenuItemLoader>().mainMenuItemPrefab = ScenePrefabs.mainMenuItem;
 
         // The dialog buttons, drawn as puzzle pieces.
@@ -121,12 +116,7 @@ public static class GameScenes
         title.AddComponent<LocalizeTextAndAddLevelName>().key = "LevelMenuTitle";
         Text categoryLabel = SceneUi.AddText(SceneUi.Node("CategoryLabel", canvas, SceneUi.Top, new Vector2(0, -110), new Vector2(600, 50)), 32);
 
-        GameObject viewport = SceneUi.Stretch("LevelViewport", canvas, new Vector2(0, 0.06f), new Vector2(1, 0.8f));
-        GameObject content = SceneUi.Node("LevelContent", viewport.transform, SceneUi.Left, Vector2.zero, new Vector2(1200, 510));
-        ((RectTransform)content.transform).pivot = new Vector2(0, 0.5f);
-        GridLayoutGroup grid = content.AddComponent<GridLayoutGroup>();
-        grid.cellSize = new Vector2(240, 240);
-        grid.spacing = new Vector2(30, 30);
+        GameObject content = GridContent("Level", canvas, new Vector2(0, 0.06f), new Vector2(1, 0.8f), 510, 240, new Vector2(30, 30));
         MenuItemLoader loader = content.AddComponent<MenuItemLoader>();
         loader.menuItemPrefab = ScenePrefabs.menuItemBevel;
         loader.categoryLabel = categoryLabel;
@@ -170,6 +160,21 @@ public static class GameScenes
         go.AddComponent<OnRectTransformResizeEvent>();
         SceneUi.AddImage(SceneUi.Fill("Background", go.transform), "UI/background", false);
         return go;
+    }
+
+    /// <summary>
+    /// The menu's item grid: a viewport spanning the canvas from min to max, and in it, from its left
+    /// edge, the content whose GridLayoutGroup places the items the loader adds.
+    /// </summary>
+    static GameObject GridContent(string name, Transform canvas, Vector2 min, Vector2 max, float height, float cell, Vector2 spacing)
+    {
+        GameObject viewport = SceneUi.Stretch(name + "Viewport", canvas, min, max);
+        GameObject content = SceneUi.Node(name + "Content", viewport.transform, SceneUi.Left, Vector2.zero, new Vector2(1200, height));
+        ((RectTransform)content.transform).pivot = new Vector2(0, 0.5f);
+        GridLayoutGroup grid = content.AddComponent<GridLayoutGroup>();
+        grid.cellSize = new Vector2(cell, cell);
+        grid.spacing = spacing;
+        return content;
     }
 
     static void ShowInterstitial(Transform canvas)
