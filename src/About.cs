@@ -94,6 +94,7 @@ public class About : MonoBehaviour {
         }
     }
     void ParentalGateCancel() {
+        openRateUrl = false;
         AM.LogEvent("ParentalGate", "CANCEL", "About");
     }
 

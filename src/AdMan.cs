@@ -35,8 +35,10 @@ public class AdMan : MonoBehaviour {
 	void Start()
 	{
 		// Counting from launch means the first interstitial also waits
-		// SecondsBetweenInterstitials.
-		ResetInterstitalCounters();
+		// SecondsBetweenInterstitials. A later copy keeps the shared counters.
+		if (instance == this) {
+			ResetInterstitalCounters();
+		}
 	}
 
 	void RemoteSettingsUpdated()

@@ -745,10 +745,10 @@ public class AppInfo
     {
         try
         {
-            AndroidJavaClass cls = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-            AndroidJavaObject cur = cls.GetStatic<AndroidJavaObject>("currentActivity");
-            AndroidJavaObject packageManager = cur.Call<AndroidJavaObject>("getPackageManager");
-            AndroidJavaObject launchIntent = packageManager.Call<AndroidJavaObject>("getLaunchIntentForPackage", app.bundleId);
+            using AndroidJavaClass cls = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+            using AndroidJavaObject cur = cls.GetStatic<AndroidJavaObject>("currentActivity");
+            using AndroidJavaObject packageManager = cur.Call<AndroidJavaObject>("getPackageManager");
+            using AndroidJavaObject launchIntent = packageManager.Call<AndroidJavaObject>("getLaunchIntentForPackage", app.bundleId);
             if (launchIntent == null)
             {
                 UnityEngine.Debug.Log("App NOT Installed ->" + app.bundleId + "  launchIntent == null");

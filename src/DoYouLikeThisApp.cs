@@ -26,9 +26,9 @@ public class DoYouLikeThisApp : MonoBehaviour {
         isFirstStart = false;
         // Read before the check so a remote day count replaces the default of 3.
         RemoteSettingsUpdated();
-        // A value of 1 or less disables the prompt. With 3, it opens from the third run day on,
+        // A value of 0 or less disables the prompt. With 3, it opens from the third run day on,
         // and never again once the dialog has been shown.
-        if(DoYouLikeThisGameRundays > 1
+        if(DoYouLikeThisGameRundays > 0
             && !IsUserAskedForRating
             && DaysFromInstall.GetRunDayCount() >= DoYouLikeThisGameRundays) {
             Invoke("OpenDialog", openDialogDelay);

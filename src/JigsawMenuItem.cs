@@ -93,6 +93,7 @@ public class JigsawMenuItem : MonoBehaviour
         if (rTex != null && textureSize != rTex.width)
         {
             rTex.Release();
+            DestroyImmediate(rTex);
             rTex = null;
         }
 
@@ -125,6 +126,7 @@ public class JigsawMenuItem : MonoBehaviour
         if (rTex)
         {
             rTex.Release();
+            DestroyImmediate(rTex);
             rTex = null;
         }
     }

@@ -170,6 +170,8 @@ public class JigsawPuzzleControl : MonoBehaviour
         {
             return;
         }
+        // Cleared at once, so a second request before the new puzzle starts dropping is ignored too.
+        isDropDownCompleted = false;
 
         stars.HideStars();
 

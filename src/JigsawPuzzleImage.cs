@@ -57,12 +57,12 @@ public class JigsawPuzzleImage : MonoBehaviour {
 			this.puzzleInfo = puzzleInfo;
 		}
 
-		nameLabel.SetTextSound (puzzleInfo.Name, puzzleInfo.LoadAnimalNameFromRes ());
+		nameLabel.SetTextSound (this.puzzleInfo.Name, this.puzzleInfo.LoadAnimalNameFromRes ());
 		nameLabel.gameObject.SetActive (false);
 		gameObject.SetActive (true);
 		StopSound ();
 
-		animalSound = puzzleInfo.LoadAnimalSoundFromRes ();
+		animalSound = this.puzzleInfo.LoadAnimalSoundFromRes ();
 
 		SetRaycastBlock (false);
 	}

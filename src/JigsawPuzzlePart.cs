@@ -40,6 +40,7 @@ public class JigsawPuzzlePart : MonoBehaviour {
 
 	static Texture2D _transparentTexture = null;
 	RenderTexture rTex;
+	Material materialCopy;
 
 	public bool updateNow;
 
@@ -146,7 +147,7 @@ public class JigsawPuzzlePart : MonoBehaviour {
 			t += Time.deltaTime;
 
 			shadow.effectDistance = Vector2.Lerp (startShadow, targetShadow, t / time);
-			rt.localScale = Vector2.Lerp (startScale, targetScale, t / time);
+			rt.localScale = Vector3.Lerp (startScale, targetScale, t / time);
 
 			yield return 0;
 
@@ -173,7 +174,7 @@ public class JigsawPuzzlePart : MonoBehaviour {
 	void Start () 
 	{
 		raycastImage = GetComponent <Image> ();
-		raycastImage.raycastTarget = false;
+		raycastImage.raycastTarget = (_state == State.Docked || _state == State.Dragging);
 
 		shadow = puzzlePartImage.GetComponent <Shadow>();
 
@@ -253,15 +254,17 @@ public class JigsawPuzzlePart : MonoBehaviour {
 		}
 		else
 		{
-			// Each part gets its own material copy so that its Locks and AspectRatio do not change
-			// the other parts.
-			puzzlePartImage.material = Instantiate (puzzlePartMaterial);
+			// Each part gets its own material copy so that its values do not change the other
+			// parts. The copy an earlier call made is destroyed first.
+			if (materialCopy)
+				DestroyImmediate (materialCopy);
+			puzzlePartImage.material = materialCopy = Instantiate (puzzlePartMaterial);
 			puzzlePartImage.material.name = PuzzlePartName;
 			puzzlePartImage.material.SetVector ("Locks", puzzlePartLocks);
-			puzzlePartMaterial.SetInt ("PosX", posX);
-			puzzlePartMaterial.SetInt ("PosY", posY);
-			puzzlePartMaterial.SetInt ("ColumnCount", ColumnCount);
-			puzzlePartMaterial.SetInt ("RowCount", RowCount);
+			puzzlePartImage.material.SetInt ("PosX", posX);
+			puzzlePartImage.material.SetInt ("PosY", posY);
+			puzzlePartImage.material.SetInt ("ColumnCount", ColumnCount);
+			puzzlePartImage.material.SetInt ("RowCount", RowCount);
 
 			puzzlePartImage.material.SetFloat ("AspectRatio", ImageAspectRatio);
 			puzzlePartImage.rectTransform.anchoredPosition = Vector2.zero;
@@ -277,8 +280,11 @@ public class JigsawPuzzlePart : MonoBehaviour {
 		if (rTex)
 		{
 			rTex.Release ();
+			DestroyImmediate (rTex);
 			rTex = null;
 		}
+		if (materialCopy)
+			DestroyImmediate (materialCopy);
 	}
 
 	public Vector2 GetAnchoredHomePos ()

@@ -35,6 +35,8 @@ public class MainCanvas : MonoBehaviour {
     }
 
     void OnDestroy() {
-        instance = null;
+        if(instance == GetComponent<Canvas>()) {
+            instance = null;
+        }
     }
 }

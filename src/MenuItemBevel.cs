@@ -81,8 +81,10 @@ public class MenuItemBevel : MonoBehaviour {
         // Если текстура последний раз создавалась с разрешением, отличным от textureSize, то уничтожается.
         // textureSize можно легко менять в редакторе.
         if (rTex != null && textureSize != rTex.width) {
-            // Release frees the GPU memory; the texture is recreated below at the new size.
+            // Release frees the GPU memory and the object is destroyed; the texture is recreated
+            // below at the new size.
             rTex.Release();
+            DestroyImmediate(rTex);
             rTex = null;
         }
 
@@ -127,6 +129,7 @@ public class MenuItemBevel : MonoBehaviour {
         // complexity changes do not reach a destroyed item.
         if (rTex) {
             rTex.Release();
+            DestroyImmediate(rTex);
             rTex = null;
         }
 

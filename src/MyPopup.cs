@@ -26,6 +26,10 @@ public class MyPopup : MonoBehaviour {
     /// Only ever set here, because the popup is destroyed after closing.
     /// </summary>
     private bool closeSilent;
+    /// <summary>
+    /// Set by the first Close, so a second one before the popup is gone does nothing.
+    /// </summary>
+    private bool isClosing;
     
 	public void Open (string message = "", OnDialogClosed onDialogClosed = null) {
         this.message = message;
@@ -49,6 +53,10 @@ public class MyPopup : MonoBehaviour {
     }
 
     public void Close(OnDialogClosed onDialogClosed) {
+        if(isClosing) {
+            return;
+        }
+        isClosing = true;
         EasyTween easyTween = GetComponent<EasyTween>();
         if(easyTween) {
             // EasyTween takes priority. The Animator is used only when there is no EasyTween, and
@@ -78,6 +86,12 @@ public class MyPopup : MonoBehaviour {
         yield return new WaitForSeconds(0.5f);        
         if (onDialogClosed != null) {
             onDialogClosed(this);
+        }
+        if(m_background) {
+            // The backdrop's runtime sprite and texture go with it.
+            Sprite backgroundSprite = m_background.GetComponent<Image>().sprite;
+            Destroy(backgroundSprite.texture);
+            Destroy(backgroundSprite);
         }
         Destroy(m_background);
         Destroy(gameObject);

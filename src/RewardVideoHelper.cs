@@ -23,7 +23,8 @@ public class RewardVideoHelper : MonoBehaviour {
         none = 0,
         purchaseLevel = 1,
         purchaseFullVersion = 2,
-        restore = 3
+        restore = 3,
+        rewardedVideo = 4
     }
 
     // Use this for initialization
@@ -63,6 +64,7 @@ public class RewardVideoHelper : MonoBehaviour {
 		// video is available.
 		if (AdMan.CanShowRewardedVideo()) {
 			// ukaz parental gate
+			_state = PurchaseState.rewardedVideo;
 			parentalGatePrefab.GetComponent<ParentalGate>().messageReceiver = this.gameObject;
 
             OpenPopup(parentalGatePrefab);
@@ -108,6 +110,9 @@ public class RewardVideoHelper : MonoBehaviour {
             Purchaser.purchaser.RestorePurchases();
 
 			Invoke("CloseDialog", this.closeDialogDelay);
+        } else if (_state == PurchaseState.rewardedVideo) {
+            _state = PurchaseState.none;
+            AdMan.ShowRewardedVideo();
         }
     }
 

@@ -39,9 +39,9 @@ public class TweenOnEnableDelay : MonoBehaviour {
 
 		EasyTweenStart.OpenCloseObjectAnimation();
 
-		if (showObjOnTween) {
-			// Alpha returns to 1 one frame after the animation starts. This needs a
-			// MaskableGraphic on the tweened object.
+		if (showObjOnTween && GraphicElement) {
+			// Alpha returns to 1 one frame after the animation starts, on a tweened object that has
+			// a MaskableGraphic.
 			yield return 0;
 
 			objectColor = GraphicElement.color;

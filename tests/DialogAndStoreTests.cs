@@ -88,9 +88,12 @@ namespace DialogAndStore
             Assert.Null(Game.Find("BuyDialog(Clone)"));
 
             T2.PassGate();   // BuyButton's ParentalGateOpenPopUp gets ParentalGateAccept and opens the buy dialog
-            Game.Get("BuyDialog(Clone)");
+            // Closed twice within its half second: one close sound.
+            Game.Get("BuyDialog(Clone)").GetComponent<MyPopup>().Close();
+            Game.Output.Clear();
             Game.Click("BuyCloseButton");
             Game.Run(1);
+            Assert.Equal(new[] { "play click" }, Game.Output);
 
             Game.Click("BuyButton");
             Game.Click("GateCancelButton");
@@ -160,6 +163,15 @@ namespace DialogAndStore
             Assert.InRange(PuzzleLevels.FindCategoryByName("sea").GetTimeToLock(), unlock - 5, unlock);
             Game.Click("BackButton");
             Assert.False(T2.SeaLocked());
+
+            // The dialog's RewardVideoHelper shows the video too once the gate is passed.
+            RewardLevelUnlocker.ShowUnlockLevelDialog();
+            Game.Run(0.5f);
+            Game.Output.Clear();
+            Game.Get<RewardVideoHelper>().ShowRewardedVideo();
+            Game.Run(0.5f);
+            T2.PassGate();
+            Assert.Contains("ad rewarded video", Game.Output);
         }
     }
 

@@ -80,6 +80,15 @@ public class MenuAndPuzzleTests
         JigsawPuzzleControl c = WaitDocked();
         JigsawPuzzlePart[,] p = c.puzzleParts;
         int n = 4;
+
+        // A part set to Docked before its Start takes pointer events from the start.
+        JigsawPuzzlePart early = UnityEngine.Object.Instantiate(c.puzzlePartPrefab);
+        early.puzzleTexture = c.puzzleHintImage.mainTexture;
+        early.state = JigsawPuzzlePart.State.Docked;
+        Game.Run(0.1f);
+        Assert.True(early.raycastImage.raycastTarget);
+        UnityEngine.Object.Destroy(early.gameObject);
+
         Assert.Equal(n, c.columnCount);
         Assert.Equal(n, c.rowCount);
 
@@ -101,6 +110,7 @@ public class MenuAndPuzzleTests
         Game.Drag(a.gameObject, HomeOnScreen(p[n - 1, n - 1]));
         Assert.Equal(JigsawPuzzlePart.State.Docked, a.state);
         Assert.Equal(a.dock.transform, a.transform.parent);
+        Assert.Equal(1, a.rt.localScale.z);
 
         // Dropped on its own cell: placed. Nothing is shown or saved before the last.
         foreach (JigsawPuzzlePart part in p) {
@@ -143,12 +153,17 @@ public class MenuAndPuzzleTests
         Assert.Equal("Cat", Game.Texts(Game.Get("NameText")));
         Assert.True(Shown("ReplayButton") && Shown("NextButton"), "no buttons");
 
-        // Next: the following puzzle (unsolved) is played.
-        Game.Click("NextButton");
-        Game.Run(1);
+        // Next: the following puzzle (unsolved) is played; a second Next while it comes does nothing.
+        JigsawPuzzleControl c = Game.Get<JigsawPuzzleControl>();
+        Assert.True(UnityHost.Click(Game.Get("NextButton")));
+        c.PlayNextPuzzle();
+        Game.Run(1.5f);
         Assert.Equal("hamster", PuzzleLevels.currentPuzzleInfo.id);
         Assert.Equal(9, Parts().Length);
         Assert.Equal(0, StarsShown(Game.Get("RightPanel")));
+        // No puzzle given: the picture keeps the current one.
+        c.jigsawPuzzleImage.StartImageTransition(c.puzzleHintImage.texture, null, 0.5f);
+        Assert.Equal("hamster", c.jigsawPuzzleImage.puzzleInfo.id);
         Game.Click("BackButton");
 
         // Replay: the solved puzzle is cut up again.

@@ -1,4 +1,5 @@
-// Stand-in for Unity's UnityEngine.Object: the base of engine objects (name, destroyed == null, Instantiate, Destroy).
+// Stand-in for Unity's UnityEngine.Object: the base of engine objects (name, destroyed == null, Instantiate, Destroy,
+// DestroyImmediate).
 using System.Linq;
 
 namespace UnityEngine
@@ -42,6 +43,7 @@ namespace UnityEngine
             if (!IsAlive(obj)) return;
             Engine.ScheduleDestroy(obj, t);
         }
+        public static void DestroyImmediate(Object obj) { if (IsAlive(obj)) Engine.DestroyNow(obj); }
 
         public static void DontDestroyOnLoad(Object target)
         {

@@ -4,13 +4,14 @@ using System;
 
 namespace UnityEngine
 {
-	public class AndroidJavaObject
+	public class AndroidJavaObject : IDisposable
 	{
 		public AndroidJavaObject(string className, params object[] args) { throw new Exception("AndroidJavaObject: there is no Java VM here (" + className + ")"); }
 
 		public T GetStatic<T>(string fieldName) { throw new NotSupportedException(); }
 		public T Call<T>(string methodName, params object[] args) { throw new NotSupportedException(); }
 		public void Call(string methodName, params object[] args) { throw new NotSupportedException(); }
+		public void Dispose() { }
 	}
 
 	public class AndroidJavaClass : AndroidJavaObject
