@@ -1,4 +1,4 @@
-// Issue 7, jobs 6 to 12 (gate, purchases, reward video, interstitials, about, rate prompt, cross-promo),
+// The gate, purchases, reward video, interstitials, about, rate prompt and cross-promo,
 // then the lock assignment and run-day counting rules.
 using System;
 using System.Globalization;
@@ -9,7 +9,7 @@ using Xunit;
 
 namespace DialogAndStore
 {
-    static class T2
+    static class Steps
     {
         static readonly string[] Names = { "zero", "one", "two", "three", "four", "five", "six", "seven", "eight", "nine" };
 
@@ -74,20 +74,20 @@ namespace DialogAndStore
         [Fact]
         public void ShowsDigitsByName_AcceptsThem_ClearsWrongOnes_Cancels()
         {
-            T2.Start();
+            Steps.Start();
             Game.Click("BuyButton");
-            string shown = T2.Text("DigitsToEnter");
+            string shown = Steps.Text("DigitsToEnter");
             Assert.Matches("^[a-z]+, [a-z]+$", shown);
-            string code = T2.Code();
+            string code = Steps.Code();
             Game.Click("Digit" + code[1]);
-            Assert.Equal(code.Substring(1), T2.Text("DigitsEntered"));
+            Assert.Equal(code.Substring(1), Steps.Text("DigitsEntered"));
             Game.Click("Digit" + code[0]);   // the code's digits differ, so this order is wrong
             Game.Run(1);
-            Assert.Equal("", T2.Text("DigitsEntered"));
-            Assert.Equal(shown, T2.Text("DigitsToEnter"));
+            Assert.Equal("", Steps.Text("DigitsEntered"));
+            Assert.Equal(shown, Steps.Text("DigitsToEnter"));
             Assert.Null(Game.Find("BuyDialog(Clone)"));
 
-            T2.PassGate();   // BuyButton's ParentalGateOpenPopUp gets ParentalGateAccept and opens the buy dialog
+            Steps.PassGate();   // BuyButton's ParentalGateOpenPopUp gets ParentalGateAccept and opens the buy dialog
             // Closed twice within its half second: one close sound.
             Game.Get("BuyDialog(Clone)").GetComponent<MyPopup>().Close();
             Game.Output.Clear();
@@ -108,33 +108,33 @@ namespace DialogAndStore
         [Fact]
         public void BuyingFails_ReceiptsTurnFullVersionAndCategory_LostReceiptTurnsBack()
         {
-            T2.Start();
+            Steps.Start();
             Game.Click("BuyButton");
-            T2.PassGate();
+            Steps.PassGate();
             Game.Click("BuyFullVersionButton");
             Assert.Null(Game.Find("MessagePopup(Clone)"));   // the gate comes first
-            T2.PassGate();
-            Assert.Equal("Purchase failed.\n(PaymentDeclined)", T2.Text("MessageText"));
+            Steps.PassGate();
+            Assert.Equal("Purchase failed.\n(PaymentDeclined)", Steps.Text("MessageText"));
             Assert.False(AppInfo.IsFullVersion);
             Game.Click("MessageCloseButton");
             Game.Run(1);
-            Assert.True(T2.SeaLocked());
+            Assert.True(Steps.SeaLocked());
 
             UnityPurchasing.GiveReceiptForTest("animaljigsaw.full_version");
             Assert.True(AppInfo.IsFullVersion);
-            Assert.False(T2.SeaLocked());
+            Assert.False(Steps.SeaLocked());
             UnityPurchasing.DropReceiptForTest("animaljigsaw.full_version");
             Purchaser.purchaser.UpdatePurchases();
             Assert.False(AppInfo.IsFullVersion);
-            Assert.True(T2.SeaLocked());
+            Assert.True(Steps.SeaLocked());
 
             UnityPurchasing.GiveReceiptForTest("animaljigsaw.sea");
             Assert.True(PuzzleLevels.FindCategoryByName("sea").IsPurchased);
             Assert.False(AppInfo.IsFullVersion);
-            Assert.False(T2.SeaLocked());
+            Assert.False(Steps.SeaLocked());
             UnityPurchasing.DropReceiptForTest("animaljigsaw.sea");
             Purchaser.purchaser.UpdatePurchases();
-            Assert.True(T2.SeaLocked());
+            Assert.True(Steps.SeaLocked());
         }
     }
 
@@ -143,26 +143,26 @@ namespace DialogAndStore
         [Fact]
         public void NoVideoBeforeTheAdsStart_WatchedVideoUnlocksCategoryForAWhile()
         {
-            T2.Start();
-            T2.ClickSea();
+            Steps.Start();
+            Steps.ClickSea();
             Game.Get("RewardDialog(Clone)");
-            Assert.Equal("No video now", T2.Text("WatchVideoButton"));
+            Assert.Equal("No video now", Steps.Text("WatchVideoButton"));
             Game.Click("WatchVideoButton");
-            Assert.Equal(MyLang.Get("RewardedVideoNotAvailableMessage"), T2.Text("MessageText"));
+            Assert.Equal(MyLang.Get("RewardedVideoNotAvailableMessage"), Steps.Text("MessageText"));
             Game.Click("MessageCloseButton");
 
             Game.Run(15);   // Appodeal starts 15 s after launch
-            Assert.Equal("Watch a video", T2.Text("WatchVideoButton"));
+            Assert.Equal("Watch a video", Steps.Text("WatchVideoButton"));
             Game.Click("WatchVideoButton");
             Assert.DoesNotContain("ad rewarded video", Game.Output);   // the gate comes first
-            T2.PassGate();
+            Steps.PassGate();
             Assert.Contains("ad rewarded video", Game.Output);
-            Assert.Equal("Sea", T2.Text("CategoryLabel"));
+            Assert.Equal("Sea", Steps.Text("CategoryLabel"));
             Assert.Equal(PuzzleLevels.GetPuzzleList("sea").Count, Game.All().Count(go => go.name == "MenuItemBevel(Clone)"));
             float unlock = Game.Get<AdMan>().RewardVideoUnlockMinutes * 60;
             Assert.InRange(PuzzleLevels.FindCategoryByName("sea").GetTimeToLock(), unlock - 5, unlock);
             Game.Click("BackButton");
-            Assert.False(T2.SeaLocked());
+            Assert.False(Steps.SeaLocked());
 
             // The dialog's RewardVideoHelper shows the video too once the gate is passed.
             RewardLevelUnlocker.ShowUnlockLevelDialog();
@@ -170,7 +170,7 @@ namespace DialogAndStore
             Game.Output.Clear();
             Game.Get<RewardVideoHelper>().ShowRewardedVideo();
             Game.Run(0.5f);
-            T2.PassGate();
+            Steps.PassGate();
             Assert.Contains("ad rewarded video", Game.Output);
         }
     }
@@ -202,10 +202,10 @@ namespace DialogAndStore
         [Fact]
         public void ShownAtTheNextPuzzleAfterEnoughPuzzlesAndTime()
         {
-            T2.Start(T2.RunDay(3));
+            Steps.Start(Steps.RunDay(3));
             EnterPuzzle();
             Assert.False(AdAfter(3));   // too soon
-            T2.Restart(T2.RunDay(3));
+            Steps.Restart(Steps.RunDay(3));
             Game.Run(Game.Get<AdMan>().SecondsBetweenInterstitials);
             EnterPuzzle();
             Assert.False(AdAfter(2));
@@ -215,12 +215,12 @@ namespace DialogAndStore
         [Fact]
         public void NeverBeforeFirstRundayNorOnceACategoryIsPurchased()
         {
-            T2.Start(T2.RunDay(2));
+            Steps.Start(Steps.RunDay(2));
             Game.Run(Game.Get<AdMan>().SecondsBetweenInterstitials);
             EnterPuzzle();
             Assert.False(AdAfter(3));
 
-            T2.Restart(T2.RunDay(3));
+            Steps.Restart(Steps.RunDay(3));
             UnityPurchasing.GiveReceiptForTest("animaljigsaw.sea");
             Game.Run(Game.Get<AdMan>().SecondsBetweenInterstitials);
             EnterPuzzle();
@@ -234,18 +234,18 @@ namespace DialogAndStore
         {
             Game.Click("AboutButton");
             Game.Click(button);
-            Assert.False(T2.Opened(url));   // the gate comes first
-            T2.PassGate();
-            Assert.True(T2.Opened(url), url + " not in " + string.Join(" ", Game.Output));
+            Assert.False(Steps.Opened(url));   // the gate comes first
+            Steps.PassGate();
+            Assert.True(Steps.Opened(url), url + " not in " + string.Join(" ", Game.Output));
             Assert.Null(Game.Find("AboutDialog(Clone)"));
         }
 
         [Fact]
         public void VersionLabel_LinksOpenThroughGate_RateLinkMarksReviewVisited()
         {
-            T2.Start(() => DoYouLikeThisApp.IsUserAskedForRating = true);   // so the rate button shows
+            Steps.Start(() => DoYouLikeThisApp.IsUserAskedForRating = true);   // so the rate button shows
             Game.Click("AboutButton");
-            Assert.Equal("Version 0.7 (Free)", T2.Text("VersionLabel"));
+            Assert.Equal("Version 0.7 (Free)", Steps.Text("VersionLabel"));
             Assert.Null(Game.Find("VKButton"));   // Russian only
             Game.Click("AboutCloseButton");
             Game.Run(1);
@@ -254,7 +254,7 @@ namespace DialogAndStore
             OpenLink("AllAppsButton", "https://play.google.com/store/apps/developer?id=TORVOTOR");
             OpenLink("EmailButton", "mailto:support@torvotor.example?subject=[Android-AnimalJigsaw-en]");
             Assert.False(RateNowSign.IsReviewLinkVisited);
-            OpenLink("RateButton", "market://details?id=net.torvotor.AnimalJigsaw" + T2.Utm);
+            OpenLink("RateButton", "market://details?id=net.torvotor.AnimalJigsaw" + Steps.Utm);
             Assert.True(RateNowSign.IsReviewLinkVisited);
         }
     }
@@ -276,25 +276,25 @@ namespace DialogAndStore
         [Fact]
         public void OpensOnceFromRunDay_AnswersRecorded_RateButtonHiddenAfterNo()
         {
-            T2.Start(T2.RunDay(2));
+            Steps.Start(Steps.RunDay(2));
             Assert.False(Prompted());
-            T2.Restart(T2.RunDay(3));
+            Steps.Restart(Steps.RunDay(3));
             Assert.True(Prompted());
             Assert.True(DoYouLikeThisApp.IsUserAskedForRating);
             Game.Click("LikeNoButton");
             Assert.True(DoYouLikeThisApp.UserDislikeTheApp);
             Assert.False(RateButtonShown());
 
-            T2.Restart();
+            Steps.Restart();
             Assert.False(Prompted());   // asked once already
 
-            T2.Restart(() => DoYouLikeThisApp.IsUserAskedForRating = false);
+            Steps.Restart(() => DoYouLikeThisApp.IsUserAskedForRating = false);
             Assert.True(Prompted());
             Game.Click("LikeYesButton");
             Assert.False(DoYouLikeThisApp.UserDislikeTheApp);
             Game.Get("RateDialog(Clone)");
 
-            T2.Restart(() => { DoYouLikeThisApp.IsUserAskedForRating = false; DoYouLikeThisApp.UserDislikeTheApp = true; });
+            Steps.Restart(() => { DoYouLikeThisApp.IsUserAskedForRating = false; DoYouLikeThisApp.UserDislikeTheApp = true; });
             Assert.True(Prompted());
             Game.Click("LikeCloseButton");
             Assert.False(DoYouLikeThisApp.UserDislikeTheApp);
@@ -308,17 +308,17 @@ namespace DialogAndStore
         [Fact]
         public void TilesHideCurrentApp_ShowOthersNames_OpenStorePagesThroughGate()
         {
-            T2.Start();
+            Steps.Start();
             Game.Click("AboutButton");
             Assert.Null(Game.Find("AdBlock-AnimalJigsaw"));
-            Assert.Equal("Puzzles for Kids", T2.Text("AdBlock-PuzzlesForKids"));
-            Assert.Equal("Safari Puzzles", T2.Text("AdBlock-SafariPuzzles"));
-            Assert.Equal("Dino Puzzles", T2.Text("AdBlock-DinoPuzzles"));
+            Assert.Equal("Puzzles for Kids", Steps.Text("AdBlock-PuzzlesForKids"));
+            Assert.Equal("Safari Puzzles", Steps.Text("AdBlock-SafariPuzzles"));
+            Assert.Equal("Dino Puzzles", Steps.Text("AdBlock-DinoPuzzles"));
             Game.Click("AdBlock-SafariPuzzles");
-            string url = "market://details?id=net.torvotor.SafariPuzzles" + T2.Utm;
-            Assert.False(T2.Opened(url));
-            T2.PassGate();
-            Assert.True(T2.Opened(url), string.Join(" ", Game.Output));
+            string url = "market://details?id=net.torvotor.SafariPuzzles" + Steps.Utm;
+            Assert.False(Steps.Opened(url));
+            Steps.PassGate();
+            Assert.True(Steps.Opened(url), string.Join(" ", Game.Output));
         }
     }
 
@@ -327,17 +327,17 @@ namespace DialogAndStore
         [Fact]
         public void FirstThreeCategoriesFree_PaidOneUnlocksForTheRewardTimeOnly()
         {
-            T2.Start();
+            Steps.Start();
             Assert.Equal(new[] { "pets", "farm", "forest", "sea" }, PuzzleLevels.categories.Select(c => c.Name));
             Assert.Equal(new[] { true, true, true, false }, PuzzleLevels.categories.Select(c => c.IsFree));
             PuzzleCategory sea = PuzzleLevels.FindCategoryByName("sea");
             Assert.False(sea.IsCategoryUnlocked());
             sea.UnlockTemporary(10);
             Assert.True(sea.IsCategoryUnlocked());
-            Assert.False(T2.SeaLocked());
+            Assert.False(Steps.SeaLocked());
             Game.Run(10.5f);
             Assert.False(sea.IsCategoryUnlocked());
-            Assert.True(T2.SeaLocked());
+            Assert.True(Steps.SeaLocked());
             Assert.False(PuzzleLevels.IsCategoryUnlocked("unknown"));
         }
     }
@@ -347,17 +347,17 @@ namespace DialogAndStore
         [Fact]
         public void CountsDaysNotLaunches_DaysFromInstall()
         {
-            T2.Start();
+            Steps.Start();
             Assert.Equal(1, DaysFromInstall.GetRunDayCount());
             Assert.Equal("0", DaysFromInstall.GetDaysStr());
-            T2.Restart();
+            Steps.Restart();
             Assert.Equal(1, DaysFromInstall.GetRunDayCount());   // same day
 
-            T2.Restart(() => { PlayerPrefs.SetString("LastRunDay", T2.Day(-2)); PlayerPrefs.SetString("InstallDay", T2.Day(-5)); });
+            Steps.Restart(() => { PlayerPrefs.SetString("LastRunDay", Steps.Day(-2)); PlayerPrefs.SetString("InstallDay", Steps.Day(-5)); });
             Assert.Equal(2, DaysFromInstall.GetRunDayCount());
             Assert.Equal(5, DaysFromInstall.GetDays("InstallDay"));
             Assert.Equal(0, DaysFromInstall.GetDays("NeverSet"));
-            T2.Restart();
+            Steps.Restart();
             Assert.Equal(2, DaysFromInstall.GetRunDayCount());
         }
     }

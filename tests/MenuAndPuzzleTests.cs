@@ -1,4 +1,4 @@
-// Issue 7, jobs 1 to 5 (main menu, categories, a puzzle played through, next and replay, settings and language),
+// The main menu, categories, a puzzle played through, next and replay, settings and language,
 // then the rules they rest on: the dock count and scale clamps, star counts never lowered.
 using System;
 using System.IO;
@@ -226,7 +226,7 @@ public class MenuAndPuzzleTests
 
     static void Fresh()
     {
-        UnityHost.PlayerPrefsPath = Path.Combine(Path.GetTempPath(), "jigsaw-t1-" + Guid.NewGuid().ToString("N") + ".txt");
+        UnityHost.PlayerPrefsPath = Path.Combine(Path.GetTempPath(), "jigsaw-test-" + Guid.NewGuid().ToString("N") + ".txt");
         UnityHost.Reset();
     }
 
@@ -238,7 +238,7 @@ public class MenuAndPuzzleTests
         JigsawDockManager m = Game.Get<JigsawDockManager>();
         // part width -> columns, scale. The part's dock size is part / 0.65 kept within 200 to 400, the count width / size
         // rounded within 1 to 5, the scale width / part / count * 0.65 within 0.2 to 1.4. The dock area is 608 wide at
-        // the start size; the screen sizes of ResizeJob take the upper clamps of the count and the scale.
+        // the start size; the screen sizes of ResizeTests take the upper clamps of the count and the scale.
         var cases = new[] {
             new { screen = 1280, part = 100f, count = 3, scale = 1.317f },   // size 154 raised to 200
             new { screen = 1280, part = 400f, count = 2, scale = 0.494f },   // size 615 lowered to 400

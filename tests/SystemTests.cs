@@ -1,5 +1,5 @@
-// Issue 7, jobs 13 to 19 (back key, debug, balloons, resize, music and credits, localization, library
-// parts) and the IsTimeoutReached rule.
+// The back key, debug, balloons, resize, music and credits, localization and library parts, and the
+// IsTimeoutReached rule.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -46,7 +46,7 @@ namespace SystemTests
         }
     }
 
-    public class BackKeyJob
+    public class BackKeyTests
     {
         [Fact]
         public void OnlyTheTopMostBackKeyEventAnswersEscape()
@@ -75,7 +75,7 @@ namespace SystemTests
         }
     }
 
-    public class DebugJob
+    public class DebugTests
     {
         static void ClickTimes(string name, int times)
         {
@@ -130,7 +130,7 @@ namespace SystemTests
         }
     }
 
-    public class BalloonsJob
+    public class BalloonsTests
     {
         [Fact]
         public void TapPopsABalloon_GeneratorClosesWhenDone()
@@ -160,7 +160,7 @@ namespace SystemTests
         }
     }
 
-    public class ResizeJob
+    public class ResizeTests
     {
         [Fact]
         public void DockCountAndPuzzleScaleFollowTheScreen()
@@ -181,7 +181,7 @@ namespace SystemTests
         }
     }
 
-    public class MusicAndCreditsJob
+    public class MusicAndCreditsTests
     {
         static bool MusicPlaying()
         {
@@ -214,7 +214,7 @@ namespace SystemTests
         }
     }
 
-    public class LocalizationJob
+    public class LocalizationTests
     {
         [Fact]
         public void SystemLanguageFirst_SavedRestored_UnknownFallsBackToEnglish()
@@ -242,7 +242,7 @@ namespace SystemTests
         }
     }
 
-    public class LibraryPartsJob
+    public class LibraryPartsTests
     {
         static DictionaryReader Reader(string text)
         {
