@@ -82,39 +82,39 @@ static class Program
     static void Execute(string line)
     {
         string verb = line.Split(' ')[0];
-        List<string> a = Split(line.Substring(verb.Length));
+        List<string> words = Split(line.Substring(verb.Length));
         switch (verb) {
             case "show":
                 foreach (GameObject root in UnityHost.RootObjects()) Show(root, 0);
                 break;
             case "click":
-                Need(a, 1);
-                Report(UnityHost.Click(Find(string.Join(" ", a))), line);
+                Need(words, 1);
+                Report(UnityHost.Click(Find(string.Join(" ", words))), line);
                 break;
             case "drag":
-                Need(a, 3);
-                Report(UnityHost.Drag(Find(string.Join(" ", a.Take(a.Count - 2))),
-                    new Vector2(Number(a[a.Count - 2]), Number(a[a.Count - 1]))), line);
+                Need(words, 3);
+                Report(UnityHost.Drag(Find(string.Join(" ", words.Take(words.Count - 2))),
+                    new Vector2(Number(words[words.Count - 2]), Number(words[words.Count - 1]))), line);
                 break;
             case "select":
-                Need(a, 2);
-                Find(string.Join(" ", a.Take(a.Count - 1)), typeof(Dropdown)).GetComponent<Dropdown>().value = (int)Number(a[a.Count - 1]);
+                Need(words, 2);
+                Find(string.Join(" ", words.Take(words.Count - 1)), typeof(Dropdown)).GetComponent<Dropdown>().value = (int)Number(words[words.Count - 1]);
                 break;
             case "type":
-                Need(a, 1);
-                Find(a[0], typeof(InputField)).GetComponent<InputField>().text = string.Join(" ", a.Skip(1));
+                Need(words, 1);
+                Find(words[0], typeof(InputField)).GetComponent<InputField>().text = string.Join(" ", words.Skip(1));
                 break;
             case "key":
-                Need(a, 1);
-                Key(a[0]);
+                Need(words, 1);
+                Key(words[0]);
                 break;
             case "wait":
-                Need(a, 1);
-                UnityHost.Run(Number(a[0]));
+                Need(words, 1);
+                UnityHost.Run(Number(words[0]));
                 break;
             case "resize":
-                Need(a, 2);
-                UnityHost.Resize((int)Number(a[0]), (int)Number(a[1]));
+                Need(words, 2);
+                UnityHost.Resize((int)Number(words[0]), (int)Number(words[1]));
                 break;
             default:
                 throw new CommandException("unknown command: " + verb);
@@ -135,9 +135,9 @@ static class Program
         return words;
     }
 
-    static void Need(List<string> a, int count)
+    static void Need(List<string> words, int count)
     {
-        if (a.Count < count) throw new CommandException("missing argument");
+        if (words.Count < count) throw new CommandException("missing argument");
     }
 
     static float Number(string s)

@@ -90,23 +90,23 @@ public class BalloonGenerator : MonoBehaviour {
     }
 
     Balloon GenerateBalloon() {
-        Balloon balloonGo = Instantiate<Balloon>(balloonPrefab);
+        Balloon balloon = Instantiate<Balloon>(balloonPrefab);
         // Passing false keeps the prefab's local layout values under the panel.
-        balloonGo.transform.SetParent(transform, false);
+        balloon.transform.SetParent(transform, false);
 
         Vector2 pos = new Vector2(
             UnityEngine.Random.Range(-rt.rect.width / 2, rt.rect.width / 2),
             -rt.rect.height / 2
             );
 
-        balloonGo.GetComponent<RectTransform>().anchoredPosition = pos;
-        balloonGo.GetComponent<UnityEngine.UI.Image>().sprite = sprites[UnityEngine.Random.Range(0, sprites.Length)];
+        balloon.GetComponent<RectTransform>().anchoredPosition = pos;
+        balloon.GetComponent<UnityEngine.UI.Image>().sprite = sprites[UnityEngine.Random.Range(0, sprites.Length)];
 
-        balloonGo.speed = Mathf.Lerp(balloonSpeed.x, balloonSpeed.y, UnityEngine.Random.Range(0f, 1f));
+        balloon.speed = Mathf.Lerp(balloonSpeed.x, balloonSpeed.y, UnityEngine.Random.Range(0f, 1f));
         // Top edge of the panel, in the same centred coordinates as the spawn position.
-        balloonGo.destroyY = rt.rect.height / 2;
+        balloon.destroyY = rt.rect.height / 2;
 
-        return balloonGo;
+        return balloon;
     }
 
     /// <summary>

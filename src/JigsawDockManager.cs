@@ -274,7 +274,7 @@ public class JigsawDockManager : MonoBehaviour
     public
     int CalcDockCount()
     {
-        int c = 1;
+        int dockCount = 1;
 
         // Example: part width 130 gives 130 / 0.65 = 200, and the clamp to 200–400 leaves it at
         // 200. A width of 900 then gives k = 4.5, which RoundToInt turns into 4 (halves round to
@@ -287,11 +287,11 @@ public class JigsawDockManager : MonoBehaviour
         else
         {
             float k = rt.rect.width / newSize;
-            c = Mathf.RoundToInt(k);
+            dockCount = Mathf.RoundToInt(k);
             Debug.Log("K = " + k);
         }
 
-        return Mathf.Clamp(c, 1, 5);
+        return Mathf.Clamp(dockCount, 1, 5);
     }
 
 

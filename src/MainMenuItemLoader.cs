@@ -33,8 +33,8 @@ public class MainMenuItemLoader : MonoBehaviour {
     void LoadMenuItems() {
         ClearMenuItems();
         for (int i = 0; i < PuzzleLevels.categories.Count; i++) {
-            PuzzleCategory puzzleInfo = PuzzleLevels.categories[i];
-            CreateMenuItem(puzzleInfo);
+            PuzzleCategory category = PuzzleLevels.categories[i];
+            CreateMenuItem(category);
         }
     }
 

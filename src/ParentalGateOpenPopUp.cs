@@ -39,16 +39,15 @@ public class ParentalGateOpenPopUp : MonoBehaviour {
     }
 
     /// <summary>
-    /// The parameter and the local hide the field and the gameObject property. Here they are the
-    /// prefab and its new instance.
+    /// The parameter hides the field. Here it is the prefab; newPopup is its new instance.
     /// </summary>
     public void OpenPopup(GameObject popupPrefab) {
-        GameObject gameObject = Instantiate(popupPrefab) as GameObject;
-        gameObject.SetActive(true);
-        gameObject.transform.localScale = Vector3.zero;
-        gameObject.transform.SetParent(canvas.transform, false);
+        GameObject newPopup = Instantiate(popupPrefab) as GameObject;
+        newPopup.SetActive(true);
+        newPopup.transform.localScale = Vector3.zero;
+        newPopup.transform.SetParent(canvas.transform, false);
 
-        MyPopup myPopup = gameObject.GetComponent<MyPopup>();
+        MyPopup myPopup = newPopup.GetComponent<MyPopup>();
         myPopup.canvas = canvas;
         myPopup.Open();
     }

@@ -415,9 +415,9 @@ public class PuzzleLevels
 		levels = new Dictionary <string, List<PuzzleInfo>> ();
 
 		// Row 1 is the header. Rows 2 to 998 are read.
-		for (int cellIdx = 2; cellIdx < 999; cellIdx++)
+		for (int rowIdx = 2; rowIdx < 999; rowIdx++)
 		{
-			var range = new CellRange ("A" + cellIdx);
+			var range = new CellRange ("A" + rowIdx);
 			List<string> rowValues = API.GetList <string> (DOC_NAME, range, SHEET_NAME);
 
 			// Empty rows are skipped. A row with only one or two cells ends the loading.

@@ -37,13 +37,13 @@ public class ShowHideLargeButtons : MonoBehaviour {
 		// The object is activated first because Unity does not start a coroutine on an inactive
 		// object.
 		this.gameObject.SetActive (true);
-		StartCoroutine (this.HideButtonsAnimated (true, 0.2f));
+		StartCoroutine (this.ShowHideButtonsAnimated (true, 0.2f));
 	}
 
 	public void HideButtons() {
 		// For the same reason, nothing happens when the object is already inactive.
 		if (this.gameObject.activeSelf) {
-			StartCoroutine (this.HideButtonsAnimated (false, 0.2f));
+			StartCoroutine (this.ShowHideButtonsAnimated (false, 0.2f));
 		}
 	}
 
@@ -67,7 +67,7 @@ public class ShowHideLargeButtons : MonoBehaviour {
 	/// Buttons start 0.2 s apart. When hiding, the object waits a further 0.5 s after the last
 	/// button before it is deactivated.
 	/// </summary>
-	IEnumerator HideButtonsAnimated(bool show, float delayTime = 0f) {
+	IEnumerator ShowHideButtonsAnimated(bool show, float delayTime = 0f) {
 		foreach (var tween in this.StartAnimations) {
 			if (show) {
 				// Each tween is marked with the state it animates away from before it is toggled.
