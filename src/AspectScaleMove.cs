@@ -73,7 +73,7 @@ public class AspectScaleMove : MonoBehaviour {
 		var aspectFactor = (screenSize.x / screenSize.y);
 		// Aspect 4/3 maps to 0 and 2.1 maps to 1. A 16/9 screen (1.78) gives about 0.58. Lerp
 		// clamps, so narrower or wider screens use the end values.
-		float alerpFactor = (aspectFactor - 4f / 3) / (2.1f - 4f / 3);
+		float alerpFactor = (aspectFactor - AspectScaler.AspectFactor_iPad) / (AspectScaler.AspectFactor_GS8 - AspectScaler.AspectFactor_iPad);
 		// scaleK multiplies all three components, so z becomes scaleK.
 		this.rt.localScale = Vector3.Lerp (new Vector3(this.scale_iPad, this.scale_iPad, 1), new Vector3(this.scale_S8, this.scale_S8, 1), alerpFactor) * this.scaleK;
 		this.rt.anchoredPosition = Vector2.Lerp (this.pos_iPad, this.pos_S8, alerpFactor);
