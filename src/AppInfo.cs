@@ -82,7 +82,7 @@ public class AppInfo
 
     static AppInfo()
     {
-        if (true && currentAppInfo == null)
+        if (currentAppInfo == null)
         {
             {
                 AppInfo ai = new AppInfo(ID.DinoPuzzlesFull, "net.torvotor.DinoPuzzlesFull");
@@ -646,9 +646,8 @@ public class AppInfo
     {
         get { 
             char[] charsToTrim = { ' ', '.' };
-            string appNameExt2 = appNameExt;
             // For example, "torvotor-AnimalJigsaw".
-            return "torvotor-" + appNameExt2.Trim(charsToTrim);
+            return "torvotor-" + appNameExt.Trim(charsToTrim);
         }
     }
 

@@ -110,8 +110,7 @@ public class MyLang {
     #endregion
 
     public static SystemLanguage GetSystemLanguage() {
-        SystemLanguage lang = Application.systemLanguage;
-        return lang;
+        return Application.systemLanguage;
     }
 
     public static LangCode GetSystemLangCode() {
@@ -130,15 +129,15 @@ public class MyLang {
             case SystemLanguage.Belarusian:
             case SystemLanguage.Russian:
             case SystemLanguage.Ukrainian:
-                return global::JALMENIA.GoogleDoc.LangCode.ru;
+                return LangCode.ru;
             case SystemLanguage.German:
-                return global::JALMENIA.GoogleDoc.LangCode.de;
+                return LangCode.de;
             case SystemLanguage.Spanish:
-                return global::JALMENIA.GoogleDoc.LangCode.es;
+                return LangCode.es;
             case SystemLanguage.French:
-                return global::JALMENIA.GoogleDoc.LangCode.fr;
+                return LangCode.fr;
             default:
-                return global::JALMENIA.GoogleDoc.LangCode.en;
+                return LangCode.en;
         }
     }
 

@@ -110,8 +110,6 @@ public class MyPopup : MonoBehaviour {
         Sprite backgroundSprite = Sprite.Create(backgroundTexture, rect, new Vector2(0.5f, 0.5f), 1);
         image.material.mainTexture = backgroundTexture;
         image.sprite = backgroundSprite;
-        var tempColor = image.color;
-        image.color = tempColor;
         // Starts transparent and fades in over 0.4 s. The texture's 0.6 alpha still caps the final
         // opacity.
         image.canvasRenderer.SetAlpha(0.0f);
