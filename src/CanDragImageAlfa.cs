@@ -54,7 +54,6 @@ public class CanDragImageAlfa : MonoBehaviour, ICanDrag
         Vector2 localPoint;
         RectTransformUtility.ScreenPointToLocalPointInRectangle(rt, screenPoint, camera, out localPoint);
         Rect r = RectTransformUtility.PixelAdjustRect(rt, canvas);
-        Vector2 pivotCentered = new Vector2((localPoint.x - r.x) / r.width, (localPoint.y - r.y) / r.height);
-        return pivotCentered;
+        return new Vector2((localPoint.x - r.x) / r.width, (localPoint.y - r.y) / r.height);
     }
 }

@@ -42,7 +42,7 @@ public class JigsawDockManager : MonoBehaviour
     {
         get
         {
-            return dockControlRootObj.transform as RectTransform;
+            return dockControlRootObj;
         }
     }
 

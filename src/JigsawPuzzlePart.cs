@@ -197,8 +197,7 @@ public class JigsawPuzzlePart : MonoBehaviour {
 
 	public Vector2 GetCanvasPos ()
 	{
-		Vector2 v = canvas.transform.InverseTransformPoint ( rt.TransformPoint (Vector3.zero));
-		return v;
+		return canvas.transform.InverseTransformPoint ( rt.TransformPoint (Vector3.zero));
 	}
 
 	public static float PuzzleScaleK 

@@ -31,8 +31,7 @@ public class LanguageDropdownHandler : MonoBehaviour
     }
 
     Sprite GetLanguageFlag(string lang) {
-        Sprite sprite = Resources.Load("Sprites/Flags/" + lang, typeof(Sprite)) as Sprite;
-        return sprite;
+        return Resources.Load("Sprites/Flags/" + lang, typeof(Sprite)) as Sprite;
     }
 
 

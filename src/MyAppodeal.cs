@@ -74,9 +74,7 @@ public class MyAppodeal : MonoBehaviour, IInterstitialAdListener, IRewardedVideo
 
 	public static bool IsLoadedInterstitial()
 	{
-		bool result = Appodeal.isLoaded(Appodeal.INTERSTITIAL);
-
-		return result;
+		return Appodeal.isLoaded(Appodeal.INTERSTITIAL);
 	}
 
 	/// <summary>

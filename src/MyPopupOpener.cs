@@ -12,7 +12,7 @@ public class MyPopupOpener : MonoBehaviour {
     }
 
     public virtual void OpenPopup(string message = "", MyPopup.OnDialogClosed onDialogClosed = null) {
-         GameObject newPopup = Instantiate(popupPrefab) as GameObject;
+         GameObject newPopup = Instantiate(popupPrefab);
          newPopup.SetActive(true);
          // Starts at zero scale and stays invisible until something scales it up.
          newPopup.transform.localScale = Vector3.zero;

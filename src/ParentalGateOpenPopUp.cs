@@ -42,7 +42,7 @@ public class ParentalGateOpenPopUp : MonoBehaviour {
     /// The parameter hides the field. Here it is the prefab; newPopup is its new instance.
     /// </summary>
     public void OpenPopup(GameObject popupPrefab) {
-        GameObject newPopup = Instantiate(popupPrefab) as GameObject;
+        GameObject newPopup = Instantiate(popupPrefab);
         newPopup.SetActive(true);
         newPopup.transform.localScale = Vector3.zero;
         newPopup.transform.SetParent(canvas.transform, false);

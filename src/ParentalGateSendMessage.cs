@@ -37,7 +37,7 @@ public class ParentalGateSendMessage : MonoBehaviour {
     }
 
     public void OpenPopup(GameObject popupPrefab) {
-        GameObject newPopup = Instantiate(popupPrefab) as GameObject;
+        GameObject newPopup = Instantiate(popupPrefab);
         newPopup.SetActive(true);
         newPopup.transform.localScale = Vector3.zero;
         newPopup.transform.SetParent(canvas.transform, false);

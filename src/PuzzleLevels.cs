@@ -403,8 +403,7 @@ public class PuzzleLevels
 	public static int GetCurrentPuzzleIdx ()
 	{
 		var list = GetCurrentLevel ();
-		int idx = list.FindIndex (x => x.id == currentPuzzleInfo.id);
-		return idx;
+		return list.FindIndex (x => x.id == currentPuzzleInfo.id);
 	}
 
 	public static void LoadLevels ()

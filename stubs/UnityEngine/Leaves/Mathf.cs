@@ -21,6 +21,6 @@ namespace UnityEngine
 		public static int Range(int min, int max) { return max <= min ? min : random.Next(min, max); }
 		// Both ends inclusive, as Unity's float Range.
 		public static float Range(float min, float max) { return min + (max - min) * value; }
-		public static float value { get { return (float)random.Next(0, 16777217) / 16777216f; } }
+		public static float value { get { return random.Next(0, 16777217) / 16777216f; } }
 	}
 }
