@@ -13,7 +13,6 @@ namespace UnityEngine
         internal bool dontDestroyOnLoad;
         readonly RectTransform rectTransform;
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name, params Type[] components) : this(name, new RectTransform(), null)
         {
             foreach (Type t in components) AddComponent(t);

@@ -1,5 +1,4 @@
-// Stand-in for Unity's RemoteSettings: there is no server, so the store is empty; only a test's own
-// SetForTest and RaiseUpdated calls put values in and raise Updated.
+// Stand-in for Unity's RemoteSettings: there is no server, so the store is empty and Updated is never raised.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -17,16 +16,6 @@ namespace UnityEngine
 		public static bool HasKey(string key) { return values.ContainsKey(key); }
 		public static int GetInt(string key, int defaultValue) { return Get(key, defaultValue, v => Convert.ToInt32(v, CultureInfo.InvariantCulture)); }
 		public static bool GetBool(string key, bool defaultValue) { return Get(key, defaultValue, v => Convert.ToBoolean(v, CultureInfo.InvariantCulture)); }
-
-		// Stand-in only: puts a value in the store, as a download from the server would.
-		public static void SetForTest(string key, object value) { values[key] = value; }
-
-		// Stand-in only: raises Updated, as a finished download would.
-		public static void RaiseUpdated()
-		{
-			if (Updated != null)
-				Updated();
-		}
 
 		// Empties the store and drops the subscribers (called by the host's reset).
 		internal static void Forget()
